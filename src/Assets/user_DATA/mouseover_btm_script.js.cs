@@ -1,0 +1,19 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class mouseover_btm_script : MonoBehaviour
+{
+	public GameObject master_object;
+	
+	public mouseover_btm_script() {}
+	public virtual void OnMouseEnter()
+	{
+		master_object.SendMessage("SerchName", gameObject.name);
+	}
+	
+	public virtual void Main()
+	{
+	}
+	
+}
