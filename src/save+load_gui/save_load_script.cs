@@ -214,6 +214,7 @@ public class save_load_script : MonoBehaviour
 		Writer.Write("nine");
 		Writer.Write("end-of-file");
 		Writer.Write("finish");
+		Writer.Flush();
 	}
 	
 	public virtual void  NewMakeDeta()
