@@ -182,7 +182,7 @@ namespace UnityEngine
 		public Coroutine StartCoroutine(IEnumerator routine) => Host.StartCoroutine(this, routine);
 		public Coroutine StartCoroutine_Auto(IEnumerator routine) => StartCoroutine(routine);
 
-		static IEnumerable<FieldInfo> Serialized(Type type) => type.GetFields(BindingFlags.Public | BindingFlags.Instance).Where(f => !f.IsNotSerialized);
+		static IEnumerable<FieldInfo> Serialized(Type type) => type.GetFields(BindingFlags.Public | BindingFlags.Instance);
 
 		// A new script of the same class that takes over the public (serialized) fields, as Instantiate does;
 		// arrays are copied.
