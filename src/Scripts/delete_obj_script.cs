@@ -4,7 +4,7 @@ using UnityEngine;
 [Serializable]
 public class delete_obj_script : MonoBehaviour
 {
-	public virtual void OnControllerHit(Collider hit)
+	public virtual void OnTriggerEnter(Collider hit)
 	{
 		if (hit.gameObject.layer >= 10 && hit.gameObject.layer <= 14)
 		{

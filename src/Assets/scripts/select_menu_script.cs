@@ -70,7 +70,7 @@ public class select_menu_script : MonoBehaviour
 				axis_on = false;
 			}
 			else if (Input.GetButtonDown ("Fire1") || Input.GetButtonDown ("Fire2")) {
-				StartCoroutine(OnButtomClick(selected_no));
+				StartCoroutine(OnButtomClick(System.Array.IndexOf(bottom_obj, bottom_list[selected_no])));
 			}
 		}
 	}

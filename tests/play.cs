@@ -1,0 +1,48 @@
+// The tests' shared helper: a fresh engine stand-in with the start's level builders, and the host's moves.
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public static class play
+{
+	// A fresh engine and data folder (or the given one) with the level loaded as the start loads it.
+	public static void Load(string level, string folder = null)
+	{
+		Host.Reset();
+		Application.dataPath = folder ?? Directory.CreateTempSubdirectory().FullName;
+		scenes.Register();
+		Application.LoadLevel(level);
+	}
+
+	public static void Run(float seconds) => Host.Frames((int)Math.Round(seconds * 60));
+
+	public static T Get<T>(string name) => GameObject.Find(name).GetComponent<T>();
+
+	public static GameObject Spawn(GameObject prefab, float x = 0, float z = 0) =>
+		(GameObject)UnityEngine.Object.Instantiate(prefab, new Vector3(x, 0, z), Quaternion.identity);
+
+	// What the engine's collider sends to the object that moved into other.
+	public static void Hit(GameObject mover, GameObject other) =>
+		mover.SendMessage("OnControllerColliderHit", new ControllerColliderHit(other, mover.transform.position));
+
+	// A press that lasts one frame.
+	public static void Press(string button)
+	{
+		Input.SetButton(button, true);
+		Host.Frame();
+		Input.SetButton(button, false);
+	}
+
+	// Values written into the data file before a level starts, by the game's own save script.
+	public static string Saved(params (string key, int value)[] values)
+	{
+		Load("main_title");
+		var save = Get<save_load_script>("seva_load_master");
+		Host.Frame();
+		foreach (var (key, value) in values) save.SaveInt(key, value);
+		return Application.dataPath;
+	}
+}
