@@ -97,9 +97,9 @@ public static class scenes
 	}
 
 	// A player shot; tagged by its colour, as the reflected shots look for them.
-	static GameObject PlayerShot(bool is_red)
+	static GameObject PlayerShot(string name, bool is_red)
 	{
-		GameObject shot = Drawn(is_red ? "red_amo" : "blue_amo");
+		GameObject shot = Drawn(name);
 		shot.tag = is_red ? "RED" : "BLUE";
 		shot.AddComponent<CharacterController>();
 		player_amo_script amo = shot.AddComponent<player_amo_script>();
@@ -192,10 +192,10 @@ public static class scenes
 		move.imotal_time = 1.5f;
 		move.dead_fire = Effect("dead_fire", 1);
 		move.player_speed = 10;
-		move.blue_amo = PlayerShot(false);
-		move.red_amo = PlayerShot(true);
-		move.ban_blue_amo = PlayerShot(false);
-		move.ban_red_amo = PlayerShot(true);
+		move.blue_amo = PlayerShot("blue_amo", false);
+		move.red_amo = PlayerShot("red_amo", true);
+		move.ban_blue_amo = PlayerShot("ban_blue_amo", false);
+		move.ban_red_amo = PlayerShot("ban_red_amo", true);
 		move.m_flash_blue = Effect("m_flash_blue", 0.05f);
 		move.m_flash_red = Effect("m_flash_red", 0.05f);
 		move.blur_span = 0.1f;

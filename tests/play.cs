@@ -1,6 +1,7 @@
 // The tests' shared helper: a fresh engine stand-in with the start's level builders, and the host's moves.
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -27,6 +28,10 @@ public static class play
 	// What the engine's collider sends to the object that moved into other.
 	public static void Hit(GameObject mover, GameObject other) =>
 		mover.SendMessage("OnControllerColliderHit", new ControllerColliderHit(other, mover.transform.position));
+
+	// The scene's objects of that name (all of them carry one of these tags).
+	public static GameObject[] All(string name) => new[] { "BLUE", "RED", "Untagged", "BOSS" }
+		.SelectMany(GameObject.FindGameObjectsWithTag).Where(g => g.name == name).ToArray();
 
 	// A press that lasts one frame.
 	public static void Press(string button)
