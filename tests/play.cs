@@ -18,6 +18,20 @@ public static class play
 		Application.LoadLevel(level);
 	}
 
+	// The stage with the ship in play: regenerated and past its invulnerable time, the schedule stopped.
+	public static player_move_script Ready()
+	{
+		Load("stage_01");
+		Get<enemy_schedule_script>("game_master").play_game = false;
+		Run(1f);
+		Assert.True(Get<player_move_script>("player_01").is_imotal);
+		Run(2f);
+		var player = Get<player_move_script>("player_01");
+		Assert.False(player.is_imotal);
+		Assert.True(player.hit_collider.activeSelf && player.main_body.gameObject.activeSelf);
+		return player;
+	}
+
 	public static void Run(float seconds) => Host.Frames((int)Math.Round(seconds * 60));
 
 	public static T Get<T>(string name) => GameObject.Find(name).GetComponent<T>();

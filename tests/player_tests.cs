@@ -8,19 +8,6 @@ public class player_tests
 	static circlr_gauge_script inside => play.Get<circlr_gauge_script>("bom_pow_circle/circle_inside");
 	static circlr_gauge_script outside => play.Get<circlr_gauge_script>("bom_pow_circle/circle_outside");
 
-	// The stage with the ship in play: regenerated and past its invulnerable time, the schedule stopped.
-	static player_move_script Ready()
-	{
-		play.Load("stage_01");
-		play.Get<enemy_schedule_script>("game_master").play_game = false;
-		play.Run(1f);
-		Assert.True(player.is_imotal);
-		play.Run(2f);
-		Assert.False(player.is_imotal);
-		Assert.True(player.hit_collider.activeSelf && player.main_body.gameObject.activeSelf);
-		return player;
-	}
-
 	static void Hold(bool fire1, bool fire2)
 	{
 		Input.SetButton("Fire1", fire1);
@@ -30,7 +17,7 @@ public class player_tests
 	[Fact]
 	public void J6_the_ship_moves_inside_the_bounds_and_Fire1_shoots_one_blue_shot_then_pairs()
 	{
-		Ready();
+		play.Ready();
 		Input.SetAxis("Horizontal", 1);
 		play.Run(0.3f);
 		Assert.NotEqual(0, player.main_body.eulerAngles.z);
@@ -53,7 +40,7 @@ public class player_tests
 	[Fact]
 	public void J6_Fire2_shoots_red_bangaio_mode_its_own_shots_and_cant_shot_none()
 	{
-		Ready();
+		play.Ready();
 		Hold(false, true);
 		play.Run(0.15f);
 		Assert.Equal(3, play.All("red_amo(Clone)").Length);
@@ -74,7 +61,7 @@ public class player_tests
 	[Fact]
 	public void J6_the_reload_runs_faster_with_the_combo_bonus_and_fills_the_outer_gauge()
 	{
-		Ready();
+		play.Ready();
 		float left = player.reload_rimit;
 		play.Get<combo_count_script>("gui_camera/combo_counter").now_bonus = 2;
 		play.Run(1f);
@@ -88,7 +75,7 @@ public class player_tests
 	[Fact]
 	public void J6_a_full_charge_stops_time_with_the_mask_until_the_bomb_ends()
 	{
-		Ready();
+		play.Ready();
 		player.reload_rimit = 0;
 		Hold(true, true);
 		play.Run(0.5f);
@@ -113,7 +100,7 @@ public class player_tests
 	[Fact]
 	public void J6_a_partial_charge_slows_time_by_the_charge_and_protect_mode_fires_from_the_reload()
 	{
-		Ready();
+		play.Ready();
 		player.reload_rimit = 0;
 		Hold(true, true);
 		play.Run(1f);
@@ -138,7 +125,7 @@ public class player_tests
 	[Fact]
 	public void J6_summon_mode_sends_an_enemy_toward_the_boss()
 	{
-		Ready();
+		play.Ready();
 		scenes.Make("boss", null, 0, "BOSS").transform.position = player.transform.position + new Vector3(10, 0, 0);
 		player.enemy_samon = true;
 		player.cant_shot = true;
@@ -174,7 +161,7 @@ public class player_tests
 	[Fact]
 	public void J7_shots_fly_blue_in_scaled_time_and_red_in_real_time_and_damage_what_they_hit()
 	{
-		Ready();
+		play.Ready();
 		Time.timeScale = 0.5f;
 		GameObject blue = play.Spawn(player.blue_amo), red = play.Spawn(player.red_amo);
 		play.Run(0.2f);
@@ -191,7 +178,7 @@ public class player_tests
 	[Fact]
 	public void J7_hits_by_layer_boss_parts_stopped_time_and_walls()
 	{
-		Ready();
+		play.Ready();
 		GameObject part = scenes.Make("arm", null, 13);
 		part.AddComponent<boss_hit_script>().my_hp = 5;
 		GameObject shot = play.Spawn(player.red_amo);
