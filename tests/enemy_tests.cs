@@ -220,6 +220,7 @@ public class enemy_tests
 		}
 		Assert.False(locked());
 		Assert.True(nearest < 2.5f, $"nearest {nearest}");
+		Assert.True((test_script ? chaser.GetComponent<chase_test>().move_speed : chaser.GetComponent<chase_amo_script>().move_speed) > 5);
 		for (frames = 0; !locked() && frames < 600; frames++) Host.Frame();
 		Assert.True(locked());
 		Assert.InRange(Vector3.Distance(chaser.transform.position, player.transform.position), 8, 9);
