@@ -107,10 +107,8 @@ namespace UnityEngine
 			levels[name]();
 		}
 
-		internal static void MarkDestroy(Object obj)
-		{
-			if (in_frame) doomed.Add(obj); else Remove(obj);
-		}
+		// Removed at the end of the frame that runs now, or of the next one.
+		internal static void MarkDestroy(Object obj) => doomed.Add(obj);
 
 		static void Remove(Object obj)
 		{

@@ -23,10 +23,12 @@ public static class play
 	{
 		Load("stage_01");
 		Get<enemy_schedule_script>("game_master").play_game = false;
-		Run(1f);
-		Assert.True(Get<player_move_script>("player_01").is_imotal);
-		Run(2f);
+		Run(1.5f);
 		var player = Get<player_move_script>("player_01");
+		bool shown = player.main_body.gameObject.activeSelf;
+		Host.Frame();
+		Assert.True(player.is_imotal && shown != player.main_body.gameObject.activeSelf);
+		Run(1.5f);
 		Assert.False(player.is_imotal);
 		Assert.True(player.hit_collider.activeSelf && player.main_body.gameObject.activeSelf);
 		return player;
