@@ -59,7 +59,6 @@ namespace UnityEngine
 		// Takes the object and its children out of the scene: a prefab for Instantiate.
 		public static GameObject Prefab(GameObject obj)
 		{
-			obj.in_scene = false;
 			scene.Remove(obj);
 			foreach (Transform child in obj.transform) Prefab(child.gameObject);
 			return obj;

@@ -53,7 +53,6 @@ namespace UnityEngine
 	{
 		internal readonly List<Component> components = new List<Component>();
 		internal bool active_self = true;
-		internal bool in_scene;
 		public string tag = "Untagged";
 		public int layer;
 
@@ -63,7 +62,6 @@ namespace UnityEngine
 		{
 			this.name = name;
 			Attach(new Transform());
-			in_scene = true;
 			Host.scene.Add(this);
 		}
 
