@@ -1,6 +1,7 @@
 // The start: plays the host's part for one round of the game on the engine stand-in (stubs/):
 // title, menu, a stage played until game over, and the title again with the new records.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -34,7 +35,7 @@ static class Program
 	static string Menu()
 	{
 		var menu = Script<select_menu_script>("menu_btn");
-		var shown = menu.bottom_obj.Where(b => b.activeSelf).Select(b => b == menu.bottom_obj.Where(x => x.activeSelf).ElementAt(menu.selected_no) ? $"[{b.name}]" : b.name);
+		var shown = menu.bottom_obj.Where(b => b.activeSelf).Select((b, i) => i == menu.selected_no ? $"[{b.name}]" : b.name);
 		return string.Join(" ", shown);
 	}
 
@@ -103,8 +104,9 @@ static class Program
 				fight = false;
 				Say("the player stops and stays in the line of fire");
 			}
-			Steer(fight);
-			Collide();
+			var tagged = GameObject.FindGameObjectsWithTag("BLUE").Concat(GameObject.FindGameObjectsWithTag("RED")).ToList();
+			Steer(fight, tagged);
+			Collide(tagged);
 			string now = $"score {score.scoer_text.text}, lives {score.remain_text.text}, combo {combo.bonus_text.text} (max {combo.max_combo})";
 			if (now != shown) Say(shown = now);
 			if (!over && (over = GameObject.Find("gameover_sign(Clone)")))
@@ -113,11 +115,10 @@ static class Program
 	}
 
 	// Scripted input: line up under the nearest enemy and shoot it with its colour.
-	static void Steer(bool fight)
+	static void Steer(bool fight, List<GameObject> tagged)
 	{
 		GameObject player = GameObject.Find("player_01");
-		GameObject target = GameObject.FindGameObjectsWithTag("BLUE").Concat(GameObject.FindGameObjectsWithTag("RED"))
-			.Where(g => g.GetComponent<enemy_move_script>() && g.GetComponent<enemy_move_script>().my_hp > 0)
+		GameObject target = tagged.Where(g => g.GetComponent<enemy_move_script>() && g.GetComponent<enemy_move_script>().my_hp > 0)
 			.OrderBy(g => g.transform.position.z).FirstOrDefault();
 		bool aim = fight && player && target;
 		float dx = aim ? target.transform.position.x - player.transform.position.x : 0;
@@ -127,9 +128,8 @@ static class Program
 	}
 
 	// The physics engine's part: the hits its colliders would report.
-	static void Collide()
+	static void Collide(List<GameObject> tagged)
 	{
-		var tagged = GameObject.FindGameObjectsWithTag("BLUE").Concat(GameObject.FindGameObjectsWithTag("RED")).ToList();
 		var enemies = tagged.Where(g => g.GetComponent<enemy_move_script>()).Select(g => g.transform.Find("hit").gameObject).ToList();
 		foreach (GameObject shot in tagged.Where(g => g.GetComponent<player_amo_script>()))
 		{
