@@ -202,7 +202,9 @@ public class boss_tests
 		boss.shot_positions[2].position = new Vector3(1, 4, 2);
 		boss.gameObject.SendMessage("BosArcShot", 2);
 		GameObject shot = GameObject.Find("chaser(Clone)");
-		Assert.Equal(new[] { 0f, 70f, 0f, 0f }, new[] { shot.transform.eulerAngles.x, shot.transform.eulerAngles.y, shot.transform.eulerAngles.z, shot.transform.position.y }, new Close());
+		float Signed(float angle) => angle > 180 ? angle - 360 : angle;
+		Vector3 turned = shot.transform.eulerAngles;
+		play.Near(0.01f, new[] { 0f, 70f, 0f, 0f }, Signed(turned.x), Signed(turned.y), Signed(turned.z), shot.transform.position.y);
 		foreach (var (act, speed) in new[] { (3, 4.5f), (8, 8f) })
 		{
 			if (act == 8) boss.ring_pat_01.GetComponent<boss_hit_script>().HitDamage(5);
@@ -210,12 +212,6 @@ public class boss_tests
 			var move = play.All("enemy_blue(Clone)").Last().GetComponent<enemy_move_script>();
 			Assert.Equal(("STRAIGHT", speed), (move.move_mode, move.action_value.y));
 		}
-	}
-
-	class Close : System.Collections.Generic.IEqualityComparer<float>
-	{
-		public bool Equals(float a, float b) => System.Math.Abs(a - b) < 0.01f || System.Math.Abs(System.Math.Abs(a - b) - 360) < 0.01f;
-		public int GetHashCode(float f) => 0;
 	}
 
 	[Fact]

@@ -133,7 +133,7 @@ public class enemy_tests
 		var aimed = Shot(5, 8, true);
 		Vector3 from = aimed.transform.position, to = player.transform.position - from;
 		play.Run(0.5f);
-		Assert.Equal(new[] { 4f, 8f }, new[] { straight.transform.position.x, straight.transform.position.z }, new Close());
+		play.Near(0.1f, new[] { 4f, 8f }, straight.transform.position.x, straight.transform.position.z);
 		Vector3 went = aimed.transform.position - from;
 		Assert.Equal(0, went.x / went.magnitude - to.x / to.magnitude, 2);
 		play.Hit(aimed.gameObject, player.hit_collider);
@@ -141,12 +141,6 @@ public class enemy_tests
 		Assert.False(aimed);
 		Assert.False(player);
 		Assert.Equal(1, score.remain_count);
-	}
-
-	class Close : System.Collections.Generic.IEqualityComparer<float>
-	{
-		public bool Equals(float a, float b) => System.Math.Abs(a - b) < 0.1f;
-		public int GetHashCode(float f) => 0;
 	}
 
 	[Fact]

@@ -49,6 +49,14 @@ public static class play
 	public static GameObject[] All(string name) => new[] { "BLUE", "RED", "Untagged", "BOSS" }
 		.SelectMany(GameObject.FindGameObjectsWithTag).Where(g => g.name == name).ToArray();
 
+	// Each value lies within tolerance of the one expected.
+	public static void Near(float tolerance, float[] expected, params float[] actual)
+	{
+		Assert.Equal(expected.Length, actual.Length);
+		for (int i = 0; i < expected.Length; i++)
+			Assert.True(Math.Abs(expected[i] - actual[i]) < tolerance, $"value {i}: expected {expected[i]}, got {actual[i]}");
+	}
+
 	// A press that lasts one frame.
 	public static void Press(string button)
 	{

@@ -94,7 +94,7 @@ public class stage_parts_tests
 		var turn = scenes.Drawn("jama_body", jama).AddComponent<jama_turn_script>();
 		turn.turn_speed = new Vector3(0, 90, 0);
 		play.Run(1f);
-		Assert.Equal((1f, -2f), (jama.transform.position.x, jama.transform.position.z), new Close());
+		play.Near(0.05f, new[] { 1f, -2f }, jama.transform.position.x, jama.transform.position.z);
 		Assert.Equal(90, turn.transform.localEulerAngles.y, 0);
 		GameObject enemy = play.Spawn(scenes.Enemy(false), 0, 8);
 		turn.gameObject.SendMessage("OnCollisionEnter", new Collision(enemy.transform.Find("hit").gameObject));
@@ -102,12 +102,6 @@ public class stage_parts_tests
 		turn.gameObject.SendMessage("OnCollisionEnter", new Collision(player.gameObject));
 		Host.Frame();
 		Assert.False(player);
-	}
-
-	class Close : System.Collections.Generic.IEqualityComparer<(float, float)>
-	{
-		public bool Equals((float, float) a, (float, float) b) => System.Math.Abs(a.Item1 - b.Item1) < 0.05f && System.Math.Abs(a.Item2 - b.Item2) < 0.05f;
-		public int GetHashCode((float, float) f) => 0;
 	}
 
 	[Fact]
