@@ -77,13 +77,14 @@ namespace UnityEngine
 			Time.time += Time.deltaTime;
 			Time.realtimeSinceStartup += step;
 			Input.NextFrame();
-			List<MonoBehaviour> running = scene.Where(g => g.activeInHierarchy)
-				.SelectMany(g => g.components.OfType<MonoBehaviour>()).Where(mb => mb.enabled).ToList();
-			foreach (MonoBehaviour mb in running.Where(mb => !mb.started))
-			{
-				mb.started = true;
-				Call(mb, "Start");
-			}
+			List<MonoBehaviour> running = Running();
+			// What appears while Start runs starts in this pass too; what an earlier Start hid waits till it is shown.
+			for (List<MonoBehaviour> fresh = running; fresh.Count > 0; fresh = Running().Where(mb => !mb.started).ToList())
+				foreach (MonoBehaviour mb in fresh.Where(mb => !mb.started && mb.enabled && mb.gameObject.activeInHierarchy))
+				{
+					mb.started = true;
+					Call(mb, "Start");
+				}
 			foreach (string message in new[] { "Update", "FixedUpdate" })
 				foreach (MonoBehaviour mb in running)
 					if (mb && mb.enabled && mb.gameObject.activeInHierarchy) Call(mb, message);
@@ -95,6 +96,9 @@ namespace UnityEngine
 			doomed.Clear();
 			if (level_to_load != null) LoadLevel(level_to_load);
 		}
+
+		static List<MonoBehaviour> Running() => scene.Where(g => g.activeInHierarchy)
+			.SelectMany(g => g.components.OfType<MonoBehaviour>()).Where(mb => mb.enabled).ToList();
 
 		internal static void LoadLevel(string name)
 		{

@@ -164,24 +164,26 @@ public class stage_parts_tests
 	}
 
 	[Theory]
-	[InlineData(false, 37, new float[] { 7, 3, 15, 15 })]
-	[InlineData(true, 37, new float[] { 7, 3, 0, 0 })]
-	[InlineData(false, 1205, new float[] { 5, 0, 2, 1 })]
-	public void J15_the_number_display_shows_each_digit_with_zeros_or_blanks_before_it(bool zeros, float value, float[] cells)
+	[InlineData(false, false, 37, new float[] { 7, 3, 15, 15 })]
+	[InlineData(true, false, 37, new float[] { 7, 3, 0, 0 })]
+	[InlineData(false, true, 1205, new float[] { 5, 0, 2, 1 })]
+	public void J15_the_number_display_shows_each_digit_with_zeros_or_blanks_before_it(bool zeros, bool left_fit, float value, float[] cells)
 	{
 		Stage();
 		GameObject digit = scenes.Drawn("digit");
 		var font = digit.AddComponent<td_nouber_font>();
 		(font.texture_file, font.x_splits, font.y_splits, font.cell_width, font.cell_height) = (scenes.Blank(), 4, 4, 16, 16);
 		var manager = scenes.Make("number").AddComponent<td_numberfont_manager>();
-		(manager.number_obj, manager.max_digits, manager.puton_zeros, manager.chara_span) = (Host.Prefab(digit), 4, zeros, 1);
+		(manager.number_obj, manager.max_digits, manager.puton_zeros, manager.chara_span) = (Host.Prefab(digit), 4, zeros, 1.5f);
+		(manager.left_fit, manager.number_value) = (left_fit, value);
 		Host.Frame();
-		manager.number_value = value;
-		Host.Frame();
-		Host.Frame();
-		var shown = manager.transform.Cast<Transform>().Select(t => t.renderer.material.mainTextureOffset).ToArray();
+		Transform[] digits = manager.transform.Cast<Transform>().ToArray();
+		var shown = digits.Select(t => t.renderer.material.mainTextureOffset).ToArray();
 		Assert.Equal(cells.Select(c => (c / 4, System.MathF.Floor(c / 4) / 4)), shown.Select(o => (o.x, o.y)));
-		Assert.Equal(-3, manager.transform.Cast<Transform>().Last().localPosition.x);
+		Assert.Equal(new[] { 0, -1.5f, -3, -4.5f }.Select(x => left_fit ? x + 4.5f : x), digits.Select(t => t.localPosition.x));
+		manager.number_value = value + 1;
+		Host.Frame();
+		Assert.Equal((cells[0] + 1) / 4, digits[0].renderer.material.mainTextureOffset.x);
 	}
 
 	static td_animation_clip Clip(string name, GameObject root, System.Action<td_animation_clip> set = null)

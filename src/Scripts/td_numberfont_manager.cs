@@ -41,13 +41,13 @@ public class td_numberfont_manager : MonoBehaviour {
 		int cnt;
 		for (cnt = 1; cnt < max_digits; cnt ++) {
 			tmp_num = (GameObject) Instantiate(number_obj, Vector3.zero, transform.rotation);
+			tmp_num.transform.parent = this.transform;
+			tmp_num.transform.localPosition = new Vector3(cnt * -chara_span, 0, 0);
 			if (left_fit) {
 				Vector3 tmp_pos = tmp_num.transform.position;
 				tmp_pos.x = tmp_pos.x + ((max_digits - 1) * chara_span);
 				tmp_num.transform.position = tmp_pos;
 			}
-			tmp_num.transform.parent = this.transform;
-			tmp_num.transform.localPosition = new Vector3(cnt * -chara_span, 0, 0);
 			if (puton_zeros) {
 				((td_nouber_font) tmp_num.GetComponent(typeof(td_nouber_font))).start_frame = 0;
 			}
