@@ -1,5 +1,5 @@
-// Stand-in for the Unity player's frame loop: the scene, Start/Update/FixedUpdate, coroutines, Destroy at the
-// end of the frame and level loading. Host is this stand-in's own class, which the start and the tests drive.
+// Stand-in for the Unity player's frame loop: the scene, Start/Update/FixedUpdate, coroutines, Destroy (and OnDestroy)
+// at the end of the frame and level loading. Host is this stand-in's own class, which the start and the tests drive.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -129,6 +129,7 @@ namespace UnityEngine
 
 		static void Erase(GameObject g)
 		{
+			foreach (MonoBehaviour mb in g.components.OfType<MonoBehaviour>().Where(mb => mb.started)) Call(mb, "OnDestroy");
 			g.destroyed = true;
 			scene.Remove(g);
 			foreach (Component c in g.components) c.destroyed = true;

@@ -83,9 +83,14 @@ public class boss_tests
 		play.Run(0.5f);
 		float[] first = Shots(false).Select(s => s.GetComponent<enemy_amo_script>().move_angle).ToArray();
 		Assert.True(first[0] < first[1] && first[1] < first[2]);
-		storn.attack_value[2].x = 60;
 		storn.gameObject.SendMessage("StornAttack", 2);
-		Assert.True(Shots(false).Last().GetComponent<enemy_amo_script>().move_angle > first[2]);
+		Assert.Equal(2 * first[2] - first[1], Shots(false).Last().GetComponent<enemy_amo_script>().move_angle, 3);
+		storn.attack_value[3] = new Vector4(60, 0, 1, 1);
+		storn.gameObject.SendMessage("StornAttack", 3);
+		play.Run(0.2f);
+		storn.gameObject.SendMessage("StornAttack", 3);
+		float[] red = Shots(true).Select(s => s.GetComponent<enemy_amo_script>().move_angle).ToArray();
+		Assert.Equal(red[0] + 1, red[1], 3);
 
 		storn.attack_value[13] = new Vector4(0.05f, 0, 0, 2);
 		Vector3 to = GameObject.Find("player_01").transform.position - storn.transform.position;
@@ -123,6 +128,18 @@ public class boss_tests
 		Assert.Null(GameObject.Find("player_01"));
 		Assert.Equal(at.z, GameObject.Find("event_player(Clone)").transform.position.z, 3);
 		Assert.True(play.Get<Camera>("boss_camera_sub").enabled);
+	}
+
+	[Fact]
+	public void J17_time_over_without_the_ship_still_turns_the_boss_camera_back_on()
+	{
+		var storn = Storn(new Vector4());
+		play.Get<Camera>("boss_camera_sub").enabled = false;
+		storn.gameObject.SendMessage("TimeOver");
+		Object.Destroy(GameObject.Find("player_01"));
+		play.Run(5.8f);
+		Assert.True(play.Get<Camera>("boss_camera_sub").enabled);
+		Assert.Null(GameObject.Find("event_player(Clone)"));
 	}
 
 	static boss_shoot_script Boss(Vector4 attack)
@@ -238,13 +255,13 @@ public class boss_tests
 		GameObject ship = scenes.Make("ending_pw");
 		ship.transform.position = new Vector3(0, 0, -6);
 		var pw = ship.AddComponent<ending_pw_script>();
-		pw.set_position = Vector3.zero;
+		pw.set_position = new Vector3(0, 0, 2);
 		pw.back_fire = scenes.Drawn("back_fire", ship);
 		play.Run(0.8f);
 		Assert.Equal(1, pw.back_fire.transform.localScale.z, 1);
-		Assert.Equal(-3, ship.transform.position.z, 0);
+		Assert.Equal(-2, ship.transform.position.z, 0);
 		play.Run(1.3f);
-		Assert.Equal(0, ship.transform.position.z, 1);
+		Assert.Equal(2, ship.transform.position.z, 1);
 		Assert.True(cam.animation.IsPlaying("ending_camera_anim") && sub.animation.IsPlaying("ending_s-camera_anim"));
 		Assert.Equal(CameraClearFlags.Skybox, cam.camera.clearFlags);
 	}

@@ -294,6 +294,8 @@ public class enemy_tests
 		Assert.True(efc.transform.localScale.x > 1);
 		Assert.InRange(mask.transform.localScale.x, 5, 30);
 		play.Run(0.2f);
+		Assert.True(efc);
+		play.Run(0.15f);
 		Assert.False(efc);
 		Assert.True(mask);
 		Time.timeScale = 1;

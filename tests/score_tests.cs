@@ -125,7 +125,10 @@ public class score_tests
 		score.scoer_point = 1000;
 		play.Run(1f);
 		Assert.Equal(("2 × 20000 = 40000", 41000), (r.text_02.text, score.scoer_point));
-		play.Run(3.2f);
+		play.Run(2.9f);
+		// A slow frame: the engine runs several fixed steps in it, and the report's Destroy waits for its end.
+		for (int i = 0; i < 8; i++) report.SendMessage("FixedUpdate");
+		Host.Frame();
 		Assert.Equal((1, 41000, 3, 9), (save.LoadDeta("GAME_CLER"), save.LoadDeta("HEIGHT_SCOER"), save.LoadDeta("PLAY_COUNT"), save.LoadDeta("MAX_COMBO")));
 		Assert.Null(GameObject.Find("report"));
 	}

@@ -167,6 +167,7 @@ public class stage_parts_tests
 	[InlineData(false, false, 37, new float[] { 7, 3, 15, 15 })]
 	[InlineData(true, false, 37, new float[] { 7, 3, 0, 0 })]
 	[InlineData(false, true, 1205, new float[] { 5, 0, 2, 1 })]
+	[InlineData(false, false, 37.5f, new float[] { 7, 3, 15, 15 })]
 	public void J15_the_number_display_shows_each_digit_with_zeros_or_blanks_before_it(bool zeros, bool left_fit, float value, float[] cells)
 	{
 		Stage();

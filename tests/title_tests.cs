@@ -19,7 +19,8 @@ public class title_tests
 		Assert.True(save.SaveString("NAME", "pw"));
 		Assert.False(save.SaveInt("end-of-int", 1));
 
-		play.Load("main_title", Application.dataPath);
+		Application.LoadLevel("main_title");
+		using (new FileStream(Application.dataPath + "/" + save.file_name, FileMode.Open, FileAccess.ReadWrite, FileShare.None)) { }
 		Host.Frame();
 		Assert.Equal(1200, save.LoadDeta("HEIGHT_SCOER"));
 		Assert.Equal(42.5f, save.LoadDeta("BOSS_TIME"));

@@ -131,6 +131,7 @@ public class storn_control_script : MonoBehaviour
                 yield return new WaitForSeconds(0.09f);
             }
             tmp_angle = attack_value[act_no].x;
+            attack_value[act_no].x = turn_speed;
         }
         else if (((act_no == 3) || (act_no == 5)) || (act_no == 14))
         {
@@ -173,6 +174,7 @@ public class storn_control_script : MonoBehaviour
                 }
             }
             tmp_angle = attack_value[act_no].x;
+            attack_value[act_no].x = turn_speed;
         }
         else if ((act_no == 6) || (act_no == 8))
         {
@@ -332,8 +334,11 @@ public class storn_control_script : MonoBehaviour
         yield return new WaitForSeconds(2.2f);
         GameObject tmp_repo = (GameObject) Instantiate(report_obj, new Vector3(0f, 18f, 0f), Quaternion.identity);
         yield return new WaitForSeconds(3.5f);
-        Instantiate(ev_player, GameObject.Find("player_01").transform.position, GameObject.Find("player_01").transform.rotation);
-        Destroy(GameObject.Find("player_01"));
+        if (GameObject.Find("player_01"))
+        {
+            Instantiate(ev_player, GameObject.Find("player_01").transform.position, GameObject.Find("player_01").transform.rotation);
+            Destroy(GameObject.Find("player_01"));
+        }
         ((Camera) GameObject.Find("boss_camera_sub").GetComponent(typeof (Camera))).enabled = true;
     }
 }

@@ -47,7 +47,7 @@ public class chase_amo_script : MonoBehaviour
 		turn_speed_abso = turn_speed;
 		controller = (CharacterController)GetComponent(typeof(CharacterController));
 		move_vect = transform.TransformDirection(Vector3.forward);
-		target_point = move_vect * move_speed * 20f;
+		target_point = transform.position + move_vect * move_speed * 20f;
 		if ((bool)GameObject.Find("player_01"))
 		{
 			target_obj = GameObject.Find("player_01");
@@ -142,7 +142,7 @@ public class chase_amo_script : MonoBehaviour
 			}
 			if (!lock_on && re_lock && !(far_dist > tmp_dist))
 			{
-				target_point = move_vect * far_dist;
+				target_point = transform.position + move_vect * far_dist;
 				turn_speed = turn_speed_abso;
 				lock_on = true;
 			}

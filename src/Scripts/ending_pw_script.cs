@@ -32,7 +32,7 @@ public class ending_pw_script : MonoBehaviour
 		if (!(act_timer > 1.6f))
 		{
 			transform.Rotate(0f, 0f, 360f * (Time.deltaTime / 1.6f));
-			transform.position = set_position - start_postion * (act_timer / 1.6f) + start_postion;
+			transform.position = (set_position - start_postion) * (act_timer / 1.6f) + start_postion;
 		}
 		if (!(act_timer > 0.6f))
 		{

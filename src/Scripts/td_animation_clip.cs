@@ -196,7 +196,7 @@ public class td_animation_clip : MonoBehaviour {
 			}
 		}
 		if ((GetComponent(typeof(AudioSource)) == true) && (Time.timeScale == 0) && (now_poseing == false)) {
-			now_poseing = true;
+			now_poseing = GetComponent<AudioSource>().isPlaying;
 			GetComponent<AudioSource>().Pause();
 		}
 		else if ((GetComponent(typeof(AudioSource)) == true) && (Time.timeScale == 1) && (now_poseing == true)) {

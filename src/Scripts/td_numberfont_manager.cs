@@ -64,7 +64,7 @@ public class td_numberfont_manager : MonoBehaviour {
 	void Update () {
 		if (bifor_number_value != number_value) {
 			string num_string;
-			num_string = number_value.ToString();
+			num_string = System.Math.Abs((int) number_value).ToString();
 			int tmp_digi = 0;
 
 			int cnt;

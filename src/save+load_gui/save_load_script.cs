@@ -29,6 +29,11 @@ public class save_load_script : MonoBehaviour
 		is_activ = true;
 	}
 
+	public virtual void  OnDestroy ()
+	{
+		BinaryFile.Close();
+	}
+
 	public virtual object  LoadDeta(string key_name)
 	{
 		for (int i = 0; i < key_int.length; i++)

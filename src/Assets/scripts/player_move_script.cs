@@ -302,7 +302,7 @@ public class player_move_script : MonoBehaviour
 								time_press = 0.001f;
 							bom_timer = 5 * bom_enegi/100;
 							
-							if(bom_enegi == 100f)
+							if(bom_enegi >= 100f)
 								Instantiate (rev_mask_obj,this.transform.position+new Vector3(0,3,0) , this.transform.rotation);
 							
 							tmp_bom =Instantiate (bom_wave,this.transform.position , this.transform.rotation)as GameObject;

@@ -18,7 +18,7 @@ public virtual void Update () {
 	Vector3 tmp = transform.localScale;
 	tmp.x = val; 
 	transform.localScale = tmp;
-	if(tmp_time >= life_rimit)
+	if(tmp_time >= 1)
 		Destroy(gameObject);
 }
 }

@@ -49,7 +49,7 @@ public virtual void Start() {
 	//今のY軸回転角が保持する前ベクトルを取得
 	move_vect = transform.TransformDirection(Vector3.forward);
 	//ロケットをターゲットに向って飛ばす
-	target_point = move_vect * move_speed * 10;
+	target_point = transform.position + move_vect * move_speed * 10;
 	target_obj = GameObject.Find("player_01");
 	start_delay *= Random.Range(0.5f,5f);
 }
@@ -136,7 +136,7 @@ public virtual void Update () {
 		//rekock
 		if(!lock_on && re_lock){
 			if(far_dist <= tmp_dist){
-			target_point = move_vect * far_dist;
+			target_point = transform.position + move_vect * far_dist;
 			turn_speed = turn_speed_abso;
 			lock_on = true;
 			is_starting = true;

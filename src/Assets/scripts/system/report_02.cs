@@ -31,7 +31,7 @@ public virtual void FixedUpdate () {
 		audio.Play();
 		((scoer_count_script)GameObject.Find("game_master").GetComponent(typeof(scoer_count_script))).scoer_point = ((scoer_count_script)GameObject.Find("game_master").GetComponent(typeof(scoer_count_script))).scoer_point + i*20000;
 		repot_cnt++;
-	}else if(report_time > 4){
+	}else if(report_time > 4 && repot_cnt == 3){
 		//データこの辺でロード＆セーブするぜ☆（＾～＾）
 		GameObject h = GameObject.Find("save_load_master");
 		int col_val = System.Convert.ToInt32(((save_load_script)h.GetComponent(typeof(save_load_script))).LoadDeta("HEIGHT_SCOER"));
@@ -53,6 +53,7 @@ public virtual void FixedUpdate () {
 		if(col_val > current_val)
 			((save_load_script)h.GetComponent(typeof(save_load_script))).SaveInt("MAX_COMBO",col_val);
 		
+		repot_cnt++;
 		Destroy(GameObject.Find("time_limit"));
 		Destroy(gameObject);
 	}
