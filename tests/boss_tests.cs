@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// J17 Storn boss, J18 boss v2, J20 ending.
+// The Storn boss, boss v2 and the ending.
 public class boss_tests
 {
 	static GameObject blue_shot, red_shot;
@@ -43,7 +43,7 @@ public class boss_tests
 	}
 
 	[Fact]
-	public void J17_an_attack_event_fires_its_spread_around_the_boss_facing_with_the_shot_sound()
+	public void an_attack_event_fires_its_spread_around_the_boss_facing_with_the_shot_sound()
 	{
 		var storn = Storn(new Vector4(0, 90, 3, 2));
 		storn.transform.eulerAngles = new Vector3(0, 180, 0);
@@ -67,7 +67,7 @@ public class boss_tests
 	[InlineData(12, 0.05f, 2, 0, 3, 0, 6)]
 	[InlineData(13, 0.05f, 0, 0, 4, 2, 2)]
 	[InlineData(14, 0.05f, 60, 3, 2, 0, 6)]
-	public void J17_each_attack_pattern_fires_its_count_and_colour(int act_no, float x, float y, float z, float w, int blue, int red)
+	public void each_attack_pattern_fires_its_count_and_colour(int act_no, float x, float y, float z, float w, int blue, int red)
 	{
 		var storn = Storn(new Vector4(x, y, z, w), act_no);
 		storn.gameObject.SendMessage("StornAttack", act_no);
@@ -76,7 +76,7 @@ public class boss_tests
 	}
 
 	[Fact]
-	public void J17_turning_patterns_carry_their_angle_and_pattern_13_aims_at_the_player_or_straight_down()
+	public void turning_patterns_carry_their_angle_and_pattern_13_aims_at_the_player_or_straight_down()
 	{
 		var storn = Storn(new Vector4(60, 0, 1, 3), 2);
 		storn.gameObject.SendMessage("StornAttack", 2);
@@ -104,7 +104,7 @@ public class boss_tests
 	}
 
 	[Fact]
-	public void J17_the_warning_and_the_time_limit_run_out_to_the_report_and_the_event_player()
+	public void the_warning_and_the_time_limit_run_out_to_the_report_and_the_event_player()
 	{
 		var storn = Storn(new Vector4());
 		var score = play.Get<scoer_count_script>("game_master");
@@ -131,7 +131,7 @@ public class boss_tests
 	}
 
 	[Fact]
-	public void J17_time_over_without_the_ship_still_turns_the_boss_camera_back_on()
+	public void time_over_without_the_ship_still_turns_the_boss_camera_back_on()
 	{
 		var storn = Storn(new Vector4());
 		play.Get<Camera>("boss_camera_sub").enabled = false;
@@ -160,7 +160,7 @@ public class boss_tests
 	}
 
 	[Fact]
-	public void J18_the_parts_get_their_hp_and_hits_lower_it_until_the_part_stops_firing()
+	public void the_parts_get_their_hp_and_hits_lower_it_until_the_part_stops_firing()
 	{
 		var boss = Boss(new Vector4(0, 60, 3, 0.05f));
 		Assert.Equal(new[] { 10f, 3, 3, 3, 3, 5, 5 }, new[] { boss.main_pat, boss.arm_pat_01, boss.arm_pat_02, boss.arm_pat_03, boss.arm_pat_04, boss.ring_pat_01, boss.ring_pat_02 }.Select(p => p.GetComponent<boss_hit_script>().my_hp));
@@ -191,7 +191,7 @@ public class boss_tests
 	[InlineData(8, false, 0, 0)]
 	[InlineData(8, true, 3, 0)]
 	[InlineData(9, true, 0, 3)]
-	public void J18_each_arc_pattern_fires_while_its_part_lives_or_once_its_parts_are_destroyed(int act_no, bool parts_down, int blue, int red)
+	public void each_arc_pattern_fires_while_its_part_lives_or_once_its_parts_are_destroyed(int act_no, bool parts_down, int blue, int red)
 	{
 		var boss = Boss(new Vector4(0, 60, 3, 0.05f));
 		if (parts_down)
@@ -207,7 +207,7 @@ public class boss_tests
 	}
 
 	[Fact]
-	public void J18_the_shots_take_the_move_settings_of_their_kind()
+	public void the_shots_take_the_move_settings_of_their_kind()
 	{
 		var boss = Boss(new Vector4(0, 60, 1, 0.05f));
 		GameObject chaser = scenes.Drawn("chaser");
@@ -232,7 +232,7 @@ public class boss_tests
 	}
 
 	[Fact]
-	public void J18_the_boss_sign_fades_the_music_out_then_starts_the_next_track()
+	public void the_boss_sign_fades_the_music_out_then_starts_the_next_track()
 	{
 		Stage();
 		var bgm = play.Get<AudioSource>("Main Camera/sub_Camera");
@@ -247,7 +247,7 @@ public class boss_tests
 	}
 
 	[Fact]
-	public void J20_the_ending_ship_flies_to_its_place_and_starts_the_ending_cameras()
+	public void the_ending_ship_flies_to_its_place_and_starts_the_ending_cameras()
 	{
 		Stage();
 		GameObject cam = scenes.Make("boss_camera"), sub = scenes.Make("boss_camera_sub");
@@ -267,7 +267,7 @@ public class boss_tests
 	}
 
 	[Fact]
-	public void J20_an_ending_enemy_slides_in_and_fires_once()
+	public void an_ending_enemy_slides_in_and_fires_once()
 	{
 		Stage();
 		scenes.Make("target", null, 0, "BOSS").transform.position = new Vector3(0, 0, 10);
@@ -291,7 +291,7 @@ public class boss_tests
 	}
 
 	[Fact]
-	public void J20_the_fleet_and_the_last_bomb_enter_and_the_last_words_return_to_the_title()
+	public void the_fleet_and_the_last_bomb_enter_and_the_last_words_return_to_the_title()
 	{
 		Stage();
 		GameObject events = scenes.Make("ending_events");

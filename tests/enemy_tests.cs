@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// J8 enemies, J9 enemy bullets, J10 bomb reflection, J14 combo.
+// Enemies, enemy bullets, bomb reflection and combos.
 public class enemy_tests
 {
 	static scoer_count_script score => play.Get<scoer_count_script>("game_master");
@@ -24,7 +24,7 @@ public class enemy_tests
 	[InlineData("CLOCKWISE", 0, 0, 8, 0, 8, 1, 0)]
 	[InlineData("UNCLOCKWISE", 0, 0, 8, 0, 8, -1, 0)]
 	[InlineData("SETPOSITION", 0, 0, 5, 0, 0, 1, 0)]
-	public void J8_each_move_mode_moves_its_way_red_ones_in_real_time(string mode, float x, float z, float ax, float ay, float az, float dx, float dz)
+	public void each_move_mode_moves_its_way_red_ones_in_real_time(string mode, float x, float z, float ax, float ay, float az, float dx, float dz)
 	{
 		play.Ready();
 		Time.timeScale = 0.5f;
@@ -44,7 +44,7 @@ public class enemy_tests
 	[InlineData("ARCSHOT", 0, 90, 3, 5, new float[] { -45, 0, 45 })]
 	[InlineData("ARCVOLLEY-CW", 0, 90, 3, 0.1f, new float[] { -45, 0, 45 })]
 	[InlineData("ARCVOLLEY-UC", 0, 90, 3, 0.1f, new float[] { 45, 0, -45 })]
-	public void J8_each_shot_mode_fires_its_shots_at_its_angles(string mode, float x, float y, float z, float w, float[] angles)
+	public void each_shot_mode_fires_its_shots_at_its_angles(string mode, float x, float y, float z, float w, float[] angles)
 	{
 		play.Ready();
 		var enemy = Enemy(false, "NON", new Vector3(0, 0, 8), Vector3.zero);
@@ -55,7 +55,7 @@ public class enemy_tests
 	}
 
 	[Fact]
-	public void J8_a_shot_down_enemy_scores_by_the_bonus_feeds_the_combo_and_the_bomb_and_fires_its_last_shots()
+	public void a_shot_down_enemy_scores_by_the_bonus_feeds_the_combo_and_the_bomb_and_fires_its_last_shots()
 	{
 		player_move_script player = play.Ready();
 		combo.now_bonus = 1.2f;
@@ -85,7 +85,7 @@ public class enemy_tests
 	[InlineData(18, 8)]
 	[InlineData(24, 16)]
 	[InlineData(30, 32)]
-	public void J8_hits_after_death_multiply_the_score_and_show_the_bonus(int hits, int factor)
+	public void hits_after_death_multiply_the_score_and_show_the_bonus(int hits, int factor)
 	{
 		play.Ready();
 		var enemy = Enemy(false, "NON", new Vector3(0, 0, 8), Vector3.zero);
@@ -98,7 +98,7 @@ public class enemy_tests
 	}
 
 	[Fact]
-	public void J8_after_its_life_an_enemy_leaves_and_touching_it_kills_the_player_unless_invulnerable()
+	public void after_its_life_an_enemy_leaves_and_touching_it_kills_the_player_unless_invulnerable()
 	{
 		player_move_script player = play.Ready();
 		var enemy = Enemy(false, "STRAIGHT", new Vector3(0, 0, 8), new Vector3(180, 0, 0));
@@ -125,7 +125,7 @@ public class enemy_tests
 	}
 
 	[Fact]
-	public void J9_enemy_shots_fly_straight_or_at_the_player_and_a_hit_costs_a_life()
+	public void enemy_shots_fly_straight_or_at_the_player_and_a_hit_costs_a_life()
 	{
 		player_move_script player = play.Ready();
 		var straight = Shot(0, 8, false);
@@ -144,7 +144,7 @@ public class enemy_tests
 	}
 
 	[Fact]
-	public void J9_randomised_shots_start_and_fly_within_their_ranges()
+	public void randomised_shots_start_and_fly_within_their_ranges()
 	{
 		play.Ready();
 		for (int i = 0; i < 20; i++)
@@ -159,7 +159,7 @@ public class enemy_tests
 	}
 
 	[Fact]
-	public void J9_shots_are_reflected_by_the_bomb_wave_and_removed_by_walls()
+	public void shots_are_reflected_by_the_bomb_wave_and_removed_by_walls()
 	{
 		player_move_script player = play.Ready();
 		GameObject wave = play.Spawn(player.bom_wave);
@@ -200,7 +200,7 @@ public class enemy_tests
 	[Theory]
 	[InlineData(false)]
 	[InlineData(true)]
-	public void J9_homing_shots_accelerate_turn_to_the_player_drop_the_lock_near_it_and_lock_again_far_away(bool test_script)
+	public void homing_shots_accelerate_turn_to_the_player_drop_the_lock_near_it_and_lock_again_far_away(bool test_script)
 	{
 		player_move_script player = play.Ready();
 		GameObject chaser = Chaser(test_script, player.gameObject);
@@ -221,7 +221,7 @@ public class enemy_tests
 	}
 
 	[Fact]
-	public void J9_a_homing_shot_that_hits_the_player_costs_a_life_and_one_on_the_wave_is_reflected()
+	public void a_homing_shot_that_hits_the_player_costs_a_life_and_one_on_the_wave_is_reflected()
 	{
 		player_move_script player = play.Ready();
 		GameObject chaser = Chaser(false, null);
@@ -239,7 +239,7 @@ public class enemy_tests
 	}
 
 	[Fact]
-	public void J10_the_wave_splits_reflected_shots_by_its_size_in_bangaio_mode()
+	public void the_wave_splits_reflected_shots_by_its_size_in_bangaio_mode()
 	{
 		player_move_script player = play.Ready();
 		GameObject wave = play.Spawn(player.bom_wave);
@@ -261,7 +261,7 @@ public class enemy_tests
 	[Theory]
 	[InlineData(1f, 1)]
 	[InlineData(0.001f, -1)]
-	public void J10_a_reflected_shot_locks_onto_the_nearest_enemy_shot_but_not_blue_ones_while_time_stops(float time_scale, int side)
+	public void a_reflected_shot_locks_onto_the_nearest_enemy_shot_but_not_blue_ones_while_time_stops(float time_scale, int side)
 	{
 		player_move_script player = play.Ready();
 		scenes.Make("blue_target", null, 0, "BLUE").transform.position = new Vector3(4, 0, 0);
@@ -276,7 +276,7 @@ public class enemy_tests
 	}
 
 	[Fact]
-	public void J10_a_reflected_shot_damages_what_it_hits_and_the_effects_grow_and_vanish()
+	public void a_reflected_shot_damages_what_it_hits_and_the_effects_grow_and_vanish()
 	{
 		player_move_script player = play.Ready();
 		var reflect = player.bom_wave.GetComponent<reflect_attack_script>();
@@ -306,7 +306,7 @@ public class enemy_tests
 	static string Icon(int i) => combo.combo_icon[i].GetComponent<td_clip_manager>().now_plaing_clip.name;
 
 	[Fact]
-	public void J14_three_shots_down_then_the_opposite_colours_make_a_combo()
+	public void three_shots_down_then_the_opposite_colours_make_a_combo()
 	{
 		play.Load("stage_01");
 		Host.Frame();
@@ -321,7 +321,7 @@ public class enemy_tests
 	}
 
 	[Fact]
-	public void J14_a_wrong_colour_the_timer_or_a_reset_end_the_combo()
+	public void a_wrong_colour_the_timer_or_a_reset_end_the_combo()
 	{
 		play.Load("stage_01");
 		Host.Frame();

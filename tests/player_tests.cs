@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// J6 player ship, J7 player bullets.
+// The player ship and its bullets.
 public class player_tests
 {
 	static player_move_script player => play.Get<player_move_script>("player_01");
@@ -15,7 +15,7 @@ public class player_tests
 	}
 
 	[Fact]
-	public void J6_the_ship_moves_inside_the_bounds_and_Fire1_shoots_one_blue_shot_then_pairs()
+	public void the_ship_moves_inside_the_bounds_and_Fire1_shoots_one_blue_shot_then_pairs()
 	{
 		play.Ready();
 		Input.SetAxis("Horizontal", 1);
@@ -38,7 +38,7 @@ public class player_tests
 	}
 
 	[Fact]
-	public void J6_Fire2_shoots_red_bangaio_mode_its_own_shots_and_cant_shot_none()
+	public void Fire2_shoots_red_bangaio_mode_its_own_shots_and_cant_shot_none()
 	{
 		play.Ready();
 		Hold(false, true);
@@ -59,7 +59,7 @@ public class player_tests
 	}
 
 	[Fact]
-	public void J6_the_reload_runs_faster_with_the_combo_bonus_and_fills_the_outer_gauge()
+	public void the_reload_runs_faster_with_the_combo_bonus_and_fills_the_outer_gauge()
 	{
 		play.Ready();
 		float left = player.reload_rimit;
@@ -73,7 +73,7 @@ public class player_tests
 	}
 
 	[Fact]
-	public void J6_a_full_charge_stops_time_with_the_mask_until_the_bomb_ends()
+	public void a_full_charge_stops_time_with_the_mask_until_the_bomb_ends()
 	{
 		play.Ready();
 		player.reload_rimit = 0;
@@ -98,7 +98,7 @@ public class player_tests
 	}
 
 	[Fact]
-	public void J6_a_partial_charge_slows_time_by_the_charge_and_protect_mode_fires_from_the_reload()
+	public void a_partial_charge_slows_time_by_the_charge_and_protect_mode_fires_from_the_reload()
 	{
 		play.Ready();
 		player.reload_rimit = 0;
@@ -123,7 +123,7 @@ public class player_tests
 	}
 
 	[Fact]
-	public void J6_summon_mode_sends_an_enemy_toward_the_boss()
+	public void summon_mode_sends_an_enemy_toward_the_boss()
 	{
 		play.Ready();
 		scenes.Make("boss", null, 0, "BOSS").transform.position = player.transform.position + new Vector3(10, 0, 0);
@@ -139,7 +139,7 @@ public class player_tests
 	}
 
 	[Fact]
-	public void J6_a_death_resets_the_gauges_and_combo_counts_and_leaves_the_explosion_but_not_while_invulnerable()
+	public void a_death_resets_the_gauges_and_combo_counts_and_leaves_the_explosion_but_not_while_invulnerable()
 	{
 		play.Load("stage_01");
 		play.Run(1f);
@@ -159,7 +159,7 @@ public class player_tests
 	}
 
 	[Fact]
-	public void J7_shots_fly_blue_in_scaled_time_and_red_in_real_time_and_damage_what_they_hit()
+	public void shots_fly_blue_in_scaled_time_and_red_in_real_time_and_damage_what_they_hit()
 	{
 		play.Ready();
 		Time.timeScale = 0.5f;
@@ -176,7 +176,7 @@ public class player_tests
 	}
 
 	[Fact]
-	public void J7_hits_by_layer_boss_parts_stopped_time_and_walls()
+	public void hits_by_layer_boss_parts_stopped_time_and_walls()
 	{
 		play.Ready();
 		GameObject part = scenes.Make("arm", null, 13);

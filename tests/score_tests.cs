@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// J13 score and lives, J19 reports, J21 game over.
+// Score and lives, reports and game over.
 public class score_tests
 {
 	static scoer_count_script score => play.Get<scoer_count_script>("game_master");
@@ -9,7 +9,7 @@ public class score_tests
 	static save_load_script save => play.Get<save_load_script>("save_load_master");
 
 	[Fact]
-	public void J13_extra_lives_and_modes_come_from_the_save_and_a_death_costs_a_life_until_the_ship_returns()
+	public void extra_lives_and_modes_come_from_the_save_and_a_death_costs_a_life_until_the_ship_returns()
 	{
 		play.Load("stage_01", play.Saved(("ADD_PW", 1), ("BAN_MODE", 1), ("PROT_MODE", 1)));
 		play.Run(0.1f);
@@ -27,7 +27,7 @@ public class score_tests
 	}
 
 	[Fact]
-	public void J13_a_second_death_within_a_second_costs_nothing()
+	public void a_second_death_within_a_second_costs_nothing()
 	{
 		play.Load("stage_01");
 		play.Run(2f);
@@ -41,7 +41,7 @@ public class score_tests
 	}
 
 	[Fact]
-	public void J13_the_last_death_saves_only_better_records_counts_the_play_and_shows_the_sign()
+	public void the_last_death_saves_only_better_records_counts_the_play_and_shows_the_sign()
 	{
 		play.Load("stage_01", play.Saved(("HEIGHT_SCOER", 5000), ("MAX_COMBO", 3), ("PLAY_COUNT", 4)));
 		play.Run(3f);
@@ -60,7 +60,7 @@ public class score_tests
 	}
 
 	[Fact]
-	public void J13_a_bonus_figure_replaces_the_one_before_it()
+	public void a_bonus_figure_replaces_the_one_before_it()
 	{
 		play.Load("stage_01");
 		play.Run(0.1f);
@@ -86,7 +86,7 @@ public class score_tests
 	}
 
 	[Fact]
-	public void J19_the_boss_report_adds_the_destruction_rate_and_time_bonuses_then_leaves()
+	public void the_boss_report_adds_the_destruction_rate_and_time_bonuses_then_leaves()
 	{
 		play.Load("stage_01");
 		play.Run(0.1f);
@@ -114,7 +114,7 @@ public class score_tests
 	}
 
 	[Fact]
-	public void J19_the_clear_report_adds_the_lives_bonus_and_saves_the_clear_and_records()
+	public void the_clear_report_adds_the_lives_bonus_and_saves_the_clear_and_records()
 	{
 		play.Load("stage_01", play.Saved(("HEIGHT_SCOER", 5000), ("MAX_COMBO", 9), ("PLAY_COUNT", 2)));
 		play.Run(0.1f);
@@ -134,7 +134,7 @@ public class score_tests
 	}
 
 	[Fact]
-	public void J21_the_game_over_sign_fades_the_music_and_returns_to_the_title()
+	public void the_game_over_sign_fades_the_music_and_returns_to_the_title()
 	{
 		play.Load("stage_01");
 		play.Run(0.1f);

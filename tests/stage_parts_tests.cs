@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// J11 schedules, J12 obstacles and borders, J15 HUD, J16 sprite animation, J22 small effects.
+// Schedules, obstacles and borders, HUD, sprite animation and small effects.
 public class stage_parts_tests
 {
 	static GameObject enemy_prefab;
@@ -17,7 +17,7 @@ public class stage_parts_tests
 	static int Enemies => play.All("enemy_blue(Clone)").Length;
 
 	[Fact]
-	public void J11_the_enemy_schedule_spawns_each_entry_at_its_time_and_offset_then_stops()
+	public void the_enemy_schedule_spawns_each_entry_at_its_time_and_offset_then_stops()
 	{
 		Stage();
 		var schedule = play.Get<enemy_schedule_script>("game_master");
@@ -37,7 +37,7 @@ public class stage_parts_tests
 	}
 
 	[Fact]
-	public void J11_a_debug_schedule_starts_at_its_entry_and_a_stopped_one_spawns_nothing()
+	public void a_debug_schedule_starts_at_its_entry_and_a_stopped_one_spawns_nothing()
 	{
 		Stage();
 		var stopped = scenes.Make("stopped_schedule").AddComponent<enemy_schedule_script>();
@@ -52,7 +52,7 @@ public class stage_parts_tests
 	}
 
 	[Fact]
-	public void J11_the_loc_and_jama_schedules_hand_on_their_values_and_remove_themselves()
+	public void the_loc_and_jama_schedules_hand_on_their_values_and_remove_themselves()
 	{
 		Stage();
 		var loc = scenes.Make("loc").AddComponent<loc_schedule_script>();
@@ -74,7 +74,7 @@ public class stage_parts_tests
 	}
 
 	[Fact]
-	public void J11_the_enemy_test_spawner_puts_an_enemy_each_span()
+	public void the_enemy_test_spawner_puts_an_enemy_each_span()
 	{
 		Stage();
 		var spawner = scenes.Make("spawner").AddComponent<enemy_test_script>();
@@ -85,7 +85,7 @@ public class stage_parts_tests
 	}
 
 	[Fact]
-	public void J12_obstacles_move_and_turn_and_touching_one_kills_the_player_or_the_enemy()
+	public void obstacles_move_and_turn_and_touching_one_kills_the_player_or_the_enemy()
 	{
 		player_move_script player = play.Ready();
 		GameObject jama = scenes.Drawn("jama");
@@ -105,7 +105,7 @@ public class stage_parts_tests
 	}
 
 	[Fact]
-	public void J12_objects_leave_at_the_end_line_in_the_delete_zone_and_when_their_time_is_up()
+	public void objects_leave_at_the_end_line_in_the_delete_zone_and_when_their_time_is_up()
 	{
 		Stage();
 		GameObject fenced = scenes.Make("fenced");
@@ -142,7 +142,7 @@ public class stage_parts_tests
 	}
 
 	[Fact]
-	public void J15_the_gauge_rises_with_its_value_and_blinks_when_full_and_the_readout_shows_the_time_scale()
+	public void the_gauge_rises_with_its_value_and_blinks_when_full_and_the_readout_shows_the_time_scale()
 	{
 		play.Ready();
 		var gauge = play.Get<circlr_gauge_script>("bom_pow_circle/circle_inside");
@@ -168,7 +168,7 @@ public class stage_parts_tests
 	[InlineData(true, false, 37, new float[] { 7, 3, 0, 0 })]
 	[InlineData(false, true, 1205, new float[] { 5, 0, 2, 1 })]
 	[InlineData(false, false, 37.5f, new float[] { 7, 3, 15, 15 })]
-	public void J15_the_number_display_shows_each_digit_with_zeros_or_blanks_before_it(bool zeros, bool left_fit, float value, float[] cells)
+	public void the_number_display_shows_each_digit_with_zeros_or_blanks_before_it(bool zeros, bool left_fit, float value, float[] cells)
 	{
 		Stage();
 		GameObject digit = scenes.Drawn("digit");
@@ -200,7 +200,7 @@ public class stage_parts_tests
 	static Vector2 Offset(td_animation_clip clip) => clip.renderer.material.mainTextureOffset;
 
 	[Fact]
-	public void J16_a_clip_steps_through_its_cells_wraps_rows_and_loops()
+	public void a_clip_steps_through_its_cells_wraps_rows_and_loops()
 	{
 		Stage();
 		var clip = Clip("loop", scenes.Make("root"));
@@ -218,7 +218,7 @@ public class stage_parts_tests
 	}
 
 	[Fact]
-	public void J16_a_clip_returns_to_the_top_or_stops_and_chains_to_the_next_clip_through_its_manager()
+	public void a_clip_returns_to_the_top_or_stops_and_chains_to_the_next_clip_through_its_manager()
 	{
 		Stage();
 		GameObject root = scenes.Make("root");
@@ -238,7 +238,7 @@ public class stage_parts_tests
 	}
 
 	[Fact]
-	public void J16_a_clip_times_out_blinks_plays_its_sound_and_pauses_it_while_time_stops()
+	public void a_clip_times_out_blinks_plays_its_sound_and_pauses_it_while_time_stops()
 	{
 		Stage();
 		var clip = Clip("fx", scenes.Make("root"), c =>
@@ -261,7 +261,7 @@ public class stage_parts_tests
 	}
 
 	[Fact]
-	public void J16_the_language_switches_the_clip_texture_and_the_scroll_switch_and_grey_follow_their_rules()
+	public void the_language_switches_the_clip_texture_and_the_scroll_switch_and_grey_follow_their_rules()
 	{
 		Stage();
 		Texture2D sub = scenes.Blank();
@@ -309,7 +309,7 @@ public class stage_parts_tests
 	}
 
 	[Fact]
-	public void J22_particles_and_pitch_follow_the_time_scale_and_flames_and_enemies_spin()
+	public void particles_and_pitch_follow_the_time_scale_and_flames_and_enemies_spin()
 	{
 		Stage();
 		Time.timeScale = 0.5f;
@@ -345,7 +345,7 @@ public class stage_parts_tests
 	}
 
 	[Fact]
-	public void J22_an_event_entry_stops_the_schedule_and_the_event_switch_turns_the_stage_off_and_cameras_and_music_on()
+	public void an_event_entry_stops_the_schedule_and_the_event_switch_turns_the_stage_off_and_cameras_and_music_on()
 	{
 		Stage();
 		GameObject master = GameObject.Find("game_master");

@@ -3,13 +3,13 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// J1 save data, J2 screenshots, J3 title, J4 menu, J5 records.
+// Save data, screenshots, title, menu and records.
 public class title_tests
 {
 	static save_load_script save => play.Get<save_load_script>("seva_load_master");
 
 	[Fact]
-	public void J1_a_new_save_script_on_the_same_file_reads_back_what_an_earlier_one_saved()
+	public void a_new_save_script_on_the_same_file_reads_back_what_an_earlier_one_saved()
 	{
 		play.Load("main_title");
 		Host.Frame();
@@ -28,7 +28,7 @@ public class title_tests
 	}
 
 	[Fact]
-	public void J1_saves_overwrite_and_refuse_bad_names_and_other_types_and_deletes_remove()
+	public void saves_overwrite_and_refuse_bad_names_and_other_types_and_deletes_remove()
 	{
 		play.Load("main_title");
 		Host.Frame();
@@ -64,7 +64,7 @@ public class title_tests
 	}
 
 	[Fact]
-	public void J2_a_screenshot_is_saved_under_the_data_folder_and_loaded_at_the_screen_size()
+	public void a_screenshot_is_saved_under_the_data_folder_and_loaded_at_the_screen_size()
 	{
 		play.Load("main_title");
 		Host.Frame();
@@ -75,7 +75,7 @@ public class title_tests
 	}
 
 	[Fact]
-	public void J3_the_logo_fades_in_holds_and_out_then_the_title_and_a_key_opens_the_menu()
+	public void the_logo_fades_in_holds_and_out_then_the_title_and_a_key_opens_the_menu()
 	{
 		play.Load("main_title");
 		var title = play.Get<main_title_script>("title_master");
@@ -117,7 +117,7 @@ public class title_tests
 	}
 
 	[Fact]
-	public void J3_a_key_skips_the_logo_and_returns_from_a_sub_screen()
+	public void a_key_skips_the_logo_and_returns_from_a_sub_screen()
 	{
 		var menu = OpenMenu();
 		var title = play.Get<main_title_script>("title_master");
@@ -142,7 +142,7 @@ public class title_tests
 	}
 
 	[Fact]
-	public void J4_the_highlight_moves_over_the_visible_buttons_with_wrap_around()
+	public void the_highlight_moves_over_the_visible_buttons_with_wrap_around()
 	{
 		var menu = OpenMenu(4);
 		Assert.Equal(new[] { true, true, true, false, true }, menu.bottom_obj.Select(b => b.activeSelf));
@@ -164,7 +164,7 @@ public class title_tests
 	[InlineData("start_btn", null)]
 	[InlineData("protect_btn", "PROT_MODE")]
 	[InlineData("bangaio_btn", "BAN_MODE")]
-	public void J4_Fire1_starts_the_stage_in_the_mode_the_button_shows(string button, string mode)
+	public void Fire1_starts_the_stage_in_the_mode_the_button_shows(string button, string mode)
 	{
 		var menu = OpenMenu(4, button == "protect_btn" ? 3 : 4);
 		menu.bottom_obj.First(b => b.name == button).SendMessage("OnMouseEnter");
@@ -179,7 +179,7 @@ public class title_tests
 	}
 
 	[Fact]
-	public void J4_credits_move_the_camera_and_a_link_opens_its_address_only_when_set()
+	public void credits_move_the_camera_and_a_link_opens_its_address_only_when_set()
 	{
 		var menu = OpenMenu();
 		menu.gameObject.SendMessage("SerchName", "credit_btn");
@@ -196,7 +196,7 @@ public class title_tests
 	}
 
 	[Fact]
-	public void J5_a_first_run_writes_the_default_records_and_shows_them()
+	public void a_first_run_writes_the_default_records_and_shows_them()
 	{
 		play.Load("main_title");
 		play.Run(0.1f);
@@ -208,7 +208,7 @@ public class title_tests
 	}
 
 	[Fact]
-	public void J5_ten_plays_and_a_clear_unlock_the_modes_and_give_extra_lives()
+	public void ten_plays_and_a_clear_unlock_the_modes_and_give_extra_lives()
 	{
 		string folder = play.Saved(("PLAY_COUNT", 10), ("GAME_CLER", 1), ("HEIGHT_SCOER", 5000), ("PROT_MODE", 1), ("BAN_MODE", 1));
 		play.Load("main_title", folder);
