@@ -19,7 +19,6 @@ public class storn_control_script : MonoBehaviour
     private float tmp_angle;
     public AudioClip shot_se;
 
-    // Methods
     public virtual void Start()
     {
         audio.clip = shot_se;
@@ -245,7 +244,7 @@ public class storn_control_script : MonoBehaviour
                 if (GameObject.Find("player_01"))
                 {
                     to_player = GameObject.Find("player_01").transform.position - transform.position;
-                    aim_angle = Mathf.Atan2(to_player.x, to_player.z)*57.29578f;
+                    aim_angle = Mathf.Atan2(to_player.x, to_player.z)*Mathf.Rad2Deg;
                 }
                 else
                 {
@@ -256,7 +255,7 @@ public class storn_control_script : MonoBehaviour
                 if (GameObject.Find("player_01"))
                 {
                     to_player = GameObject.Find("player_01").transform.position - transform.position;
-                    aim_angle = Mathf.Atan2(to_player.x, to_player.z)*57.29578f;
+                    aim_angle = Mathf.Atan2(to_player.x, to_player.z)*Mathf.Rad2Deg;
                 }
                 else
                 {
@@ -271,24 +270,24 @@ public class storn_control_script : MonoBehaviour
 
     public virtual void EnemyShot(float move_angle, int amo_no, string amo_color)
     {
-        GameObject obj2 = (GameObject) null;
+        GameObject shot = null;
         if (amo_color == "BLUE")
         {
-            obj2 = (GameObject) Instantiate(blue_amo[amo_no], transform.position, Quaternion.identity);
+            shot = (GameObject) Instantiate(blue_amo[amo_no], transform.position, Quaternion.identity);
         }
         else if (amo_color == "RED")
         {
-            obj2 = (GameObject) Instantiate(red_amo[amo_no], transform.position, Quaternion.identity);
+            shot = (GameObject) Instantiate(red_amo[amo_no], transform.position, Quaternion.identity);
         }
-        if (obj2.GetComponent(typeof (enemy_amo_script)))
+        if (shot.GetComponent(typeof (enemy_amo_script)))
         {
-            ((enemy_amo_script) obj2.GetComponent(typeof (enemy_amo_script))).move_angle = move_angle;
+            ((enemy_amo_script) shot.GetComponent(typeof (enemy_amo_script))).move_angle = move_angle;
         }
-        else if (obj2.GetComponent(typeof (chase_amo_script)))
+        else if (shot.GetComponent(typeof (chase_amo_script)))
         {
-            Vector3 angles = obj2.transform.eulerAngles;
+            Vector3 angles = shot.transform.eulerAngles;
             angles.y = move_angle;
-            obj2.transform.eulerAngles = angles;
+            shot.transform.eulerAngles = angles;
         }
     }
 
@@ -301,9 +300,9 @@ public class storn_control_script : MonoBehaviour
                 true;
         }
         ((scoer_count_script) GameObject.Find("game_master").GetComponent(typeof (scoer_count_script))).cant_shot = true;
-        GameObject obj2 = (GameObject) Instantiate(limit_object, new Vector3(14.4f, 21f, 9f), Quaternion.identity);
-        obj2.name = "time_limit";
-        limit_counter = (TextMesh) obj2.transform.Find("time_count").GetComponent(typeof (TextMesh));
+        GameObject limit_display = (GameObject) Instantiate(limit_object, new Vector3(14.4f, 21f, 9f), Quaternion.identity);
+        limit_display.name = "time_limit";
+        limit_counter = (TextMesh) limit_display.transform.Find("time_count").GetComponent(typeof (TextMesh));
         limit_counter.text = "60";
     }
 
@@ -332,7 +331,7 @@ public class storn_control_script : MonoBehaviour
         ((scoer_count_script) GameObject.Find("game_master").GetComponent(typeof (scoer_count_script))).enemy_samon =
             false;
         yield return new WaitForSeconds(2.2f);
-        GameObject tmp_repo = (GameObject) Instantiate(report_obj, new Vector3(0f, 18f, 0f), Quaternion.identity);
+        Instantiate(report_obj, new Vector3(0f, 18f, 0f), Quaternion.identity);
         yield return new WaitForSeconds(3.5f);
         if (GameObject.Find("player_01"))
         {

@@ -75,12 +75,12 @@ public class enemy_amo_script : MonoBehaviour
 			}
 			else if (Time.deltaTime / Time.timeScale < 0.2f)
 			{
-				controller.Move(new Vector3(Mathf.Sin(move_angle * ((float)Math.PI / 180f)), 0f, Mathf.Cos(move_angle * ((float)Math.PI / 180f))) * move_speed * Time.deltaTime / Time.timeScale);
+				controller.Move(new Vector3(Mathf.Sin(move_angle * Mathf.Deg2Rad), 0f, Mathf.Cos(move_angle * Mathf.Deg2Rad)) * move_speed * Time.deltaTime / Time.timeScale);
 				move_speed -= speed_down * Time.deltaTime / Time.timeScale;
 			}
 			else
 			{
-				controller.Move(new Vector3(Mathf.Sin(move_angle * ((float)Math.PI / 180f)), 0f, Mathf.Cos(move_angle * ((float)Math.PI / 180f))) * move_speed * 0.016f);
+				controller.Move(new Vector3(Mathf.Sin(move_angle * Mathf.Deg2Rad), 0f, Mathf.Cos(move_angle * Mathf.Deg2Rad)) * move_speed * 0.016f);
 				move_speed -= speed_down * 0.016f;
 			}
 		}
@@ -92,7 +92,7 @@ public class enemy_amo_script : MonoBehaviour
 			}
 			else
 			{
-				controller.Move(new Vector3(Mathf.Sin(move_angle * ((float)Math.PI / 180f)), 0f, Mathf.Cos(move_angle * ((float)Math.PI / 180f))) * move_speed * Time.deltaTime);
+				controller.Move(new Vector3(Mathf.Sin(move_angle * Mathf.Deg2Rad), 0f, Mathf.Cos(move_angle * Mathf.Deg2Rad)) * move_speed * Time.deltaTime);
 			}
 			move_speed -= speed_down * Time.deltaTime;
 		}

@@ -3,54 +3,50 @@ using UnityEngine;
 
 [Serializable]
 public class enemy_move_script : MonoBehaviour {
-    public string comment = default(string);
-    public bool is_red = default(bool);
-    public float my_hp = default(float);
-    public float move_speed = default(float);
-    public bool look_player = default(bool);
-    public int shotdown_sore = default(int);
-    public float stotdown_cont = default(float);
-    public bool dead_ok = default(bool);
+    public string comment;
+    public bool is_red;
+    public float my_hp;
+    public float move_speed;
+    public bool look_player;
+    public int shotdown_sore;
+    public float stotdown_cont;
+    public bool dead_ok;
     public bool first_dead;
-    public float add_time = default(float);
+    public float add_time;
     private float add_time_abso;
-    public int add_hit_count = default(int);
+    public int add_hit_count;
     private int bonus_count;
     public GameObject pre_deth_effect;
     public GameObject destroy_effect;
     public string move_mode = "STRAIGHT";
-    public Vector3 action_value = default(Vector3);
-    private Vector2 move_vect = default(Vector2);
-    private Vector2 start_vect = default(Vector2);
-    private int action_cont = default(int);
-    private Vector3 start_pos = default(Vector3);
+    public Vector3 action_value;
+    private Vector2 move_vect;
+    private Vector2 start_vect;
+    private int action_cont;
+    private Vector3 start_pos;
     public string shot_mode = "VOLLEY";
-    public Vector4 attack_value = default(Vector4);
-    private float shot_span = default(float);
-    private float set_span = default(float);
-    private int shot_count = default(int);
+    public Vector4 attack_value;
+    private float shot_span;
+    private float set_span;
+    private int shot_count;
     public GameObject shot_amo;
-    public float life_limit = default(float);
-    public float getout_act_speed = default(float);
-    public float getout_act_vector = default(float);
-    public bool last_shooting = default(bool);
+    public float life_limit;
+    public float getout_act_speed;
+    public float getout_act_vector;
+    public bool last_shooting;
     public GameObject last_shoot_amo;
     private CharacterController controller;
     public enemy_move_script() {
         this.first_dead = true;
         this.bonus_count = -1;
-        this.move_mode = "STRAIGHT";
-        this.shot_mode = "VOLLEY";
     }
     
     public virtual void Start() {
         this.controller = (CharacterController)this.GetComponent(typeof(CharacterController));
         this.add_time_abso = this.add_time;
         if (this.move_mode == "STRAIGHT") {
-            var x = this.action_value.x;
             var angles = this.transform.eulerAngles;
-            var y = x;
-            angles.y = y;
+            angles.y = this.action_value.x;
             this.transform.eulerAngles = angles;
         }
         else if (this.move_mode == "CURVE" || this.move_mode == "CRANK") {

@@ -158,8 +158,7 @@ public class player_move_script : MonoBehaviour
 						}
 						if(main_body.eulerAngles.z < 3f || main_body.eulerAngles.z > 357f)
 						{
-							int tmp_flt = 0;
-							main_body.eulerAngles = new Vector3(main_body.eulerAngles.x,main_body.eulerAngles.y,tmp_flt);
+							main_body.eulerAngles = new Vector3(main_body.eulerAngles.x,main_body.eulerAngles.y,0);
 						}
 					}
 				
@@ -191,11 +190,10 @@ public class player_move_script : MonoBehaviour
 						}
 						if(wing_lt.localEulerAngles.y <= 3f || wing_lt.localEulerAngles.y >=357f)
 						{
-							int tmp_flt = 0;
-							wing_lt.localEulerAngles = new Vector3(wing_lt.localEulerAngles.x,tmp_flt,wing_lt.localEulerAngles.z);
-							wing_lb.localEulerAngles = new Vector3(wing_lb.localEulerAngles.x,tmp_flt,wing_lb.localEulerAngles.z);
-							wing_rt.localEulerAngles = new Vector3(wing_rt.localEulerAngles.x,tmp_flt,wing_rt.localEulerAngles.z);
-							wing_rb.localEulerAngles = new Vector3(wing_rb.localEulerAngles.x,tmp_flt,wing_rb.localEulerAngles.z);
+							wing_lt.localEulerAngles = new Vector3(wing_lt.localEulerAngles.x,0,wing_lt.localEulerAngles.z);
+							wing_lb.localEulerAngles = new Vector3(wing_lb.localEulerAngles.x,0,wing_lb.localEulerAngles.z);
+							wing_rt.localEulerAngles = new Vector3(wing_rt.localEulerAngles.x,0,wing_rt.localEulerAngles.z);
+							wing_rb.localEulerAngles = new Vector3(wing_rb.localEulerAngles.x,0,wing_rb.localEulerAngles.z);
 							
 						}
 							

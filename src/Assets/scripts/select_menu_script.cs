@@ -99,51 +99,45 @@ public class select_menu_script : MonoBehaviour
 			audio.Play();
 			yield return new WaitForSeconds(0.1f);
 			if (b_code == -1) {
-				float fx = 0;
 				Vector3 pos = main_camera.transform.position;
-				pos.x = fx;
+				pos.x = 0;
 				main_camera.transform.position = pos;
 				selest_active = true;
 				((main_title_script) GameObject.Find("title_master").GetComponent(typeof(main_title_script))).screen_no = 2;
 			}
 			else if (b_code == 1) {
-				float fx = 40;
 				Vector3 pos = main_camera.transform.position;
-				pos.x = fx;
+				pos.x = 40;
 				main_camera.transform.position = pos;
 				selest_active = false;
 				((main_title_script) GameObject.Find("title_master").GetComponent(typeof(main_title_script))).screen_no = 3;
 			}
 			else if (b_code == 2) {
-				float fx = 20;
 				Vector3 pos = main_camera.transform.position;
-				pos.x = fx;
+				pos.x = 20;
 				main_camera.transform.position = pos;
 				selest_active = false;
 				((main_title_script) GameObject.Find("title_master").GetComponent(typeof(main_title_script))).screen_no = 3;
 			}
 			else if (b_code == 0) {
 				bg_camera.clearFlags = CameraClearFlags.Depth;
-				float fx = -40;
 				Vector3 pos = main_camera.transform.position;
-				pos.x = fx;
+				pos.x = -40;
 				main_camera.transform.position = pos;
 				Application.LoadLevel("stage_01");
 			}
 			else if (b_code == 3) {
 				bg_camera.clearFlags = CameraClearFlags.Depth;
-				float fx = -40;
 				Vector3 pos = main_camera.transform.position;
-				pos.x = fx;
+				pos.x = -40;
 				main_camera.transform.position = pos;
 				((save_load_script) GameObject.Find("seva_load_master").GetComponent(typeof(save_load_script))).SaveInt("PROT_MODE",1);
 				Application.LoadLevel("stage_01");
 			}
 			else if (b_code == 4) {
 				bg_camera.clearFlags = CameraClearFlags.Depth;
-				float fx = -40;
 				Vector3 pos = main_camera.transform.position;
-				pos.x = fx;
+				pos.x = -40;
 				main_camera.transform.position = pos;
 				((save_load_script) GameObject.Find("seva_load_master").GetComponent(typeof(save_load_script))).SaveInt("BAN_MODE",1);
 				Application.LoadLevel("stage_01");

@@ -1,13 +1,11 @@
 using System;
 using UnityEngine;
-using UnityScript.Lang;
 
 [Serializable]
 public class jama_turn_script : MonoBehaviour
 {
 	public Vector3 turn_speed;
 	
-	public jama_turn_script() {}
 	public virtual void Update()
 	{
 		transform.localEulerAngles = transform.localEulerAngles + turn_speed * Time.deltaTime;

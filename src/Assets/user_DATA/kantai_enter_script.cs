@@ -8,7 +8,6 @@ public class kantai_enter_script : MonoBehaviour
 	public GameObject storn_bom;
 	public GameObject last_word;
 	
-	public kantai_enter_script() {}
 	public virtual void EnterTheKantai()
 	{
 		UnityEngine.Object.Instantiate(kantai_obj, Vector3.zero, Quaternion.identity);

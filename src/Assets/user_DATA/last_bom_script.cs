@@ -4,7 +4,6 @@ using UnityEngine;
 [Serializable]
 public class last_bom_script : MonoBehaviour
 {
-	public last_bom_script() {}
 	public virtual void Update()
 	{
 		if (!(transform.localScale.x > 130))

@@ -7,7 +7,6 @@ public class life_limit_script : MonoBehaviour
 	public float limit_time;
 	public bool is_red;
 	
-	public life_limit_script() {}
 	public virtual void Update()
 	{
 		if (is_red)

@@ -15,7 +15,6 @@ public class loc_schedule_script : MonoBehaviour
 	public int enemy_number;
 	GameObject tmp_enemy;
 	
-	public loc_schedule_script() {}
 	public virtual void Update()
 	{
 		if (is_red)

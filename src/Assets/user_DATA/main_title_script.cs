@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using System.Runtime.CompilerServices;
 
 [Serializable]
 public class main_title_script : MonoBehaviour
@@ -17,7 +16,6 @@ public class main_title_script : MonoBehaviour
 	public bool axis_on;
 	public AudioClip click_se;
 	
-	public main_title_script() {}
 	public virtual void Start()
 	{
 		if (Screen.currentResolution.width < 1088)
@@ -29,41 +27,26 @@ public class main_title_script : MonoBehaviour
 			Screen.SetResolution(1088, 680, false);
 		}
 		screen_no = 0;
-		float new_pos;
-		Vector3 temp_position;
-		new_pos = -20;
-		temp_position = ((Vector3)main_camera.transform.position);
-		temp_position.x = new_pos;
+		Vector3 temp_position = main_camera.transform.position;
+		temp_position.x = -20;
 		main_camera.transform.position = temp_position;
 		tmp_time = rogo_view_time[0];
-		int new_alpha;
-		Color temp_color;
-		new_alpha = 0;
-		temp_color = ((Color)zenrizo_rogo_mat.color);
-		temp_color.a = new_alpha;
+		Color temp_color = zenrizo_rogo_mat.color;
+		temp_color.a = 0;
 		zenrizo_rogo_mat.color = temp_color;
 		text_0.renderer.enabled = true;
 	}
 	
 	public virtual void Update()
 	{
-		float new_alpha;
 		Color temp_color;
-		float new_alpha_1;
-		Color temp_color_1;
-		float new_alpha_2;
-		Color temp_color_2;
-		int new_alpha_3;
-		Color temp_color_3;
-		int new_pos;
 		Vector3 temp_position;
 		if (screen_no == 0)
 		{
 			if (!(rogo_view_time[0] <= 0))
 			{
-				new_alpha = 1 - rogo_view_time[0] / tmp_time;
-				temp_color = ((Color)zenrizo_rogo_mat.color);
-				temp_color.a = new_alpha;
+				temp_color = zenrizo_rogo_mat.color;
+				temp_color.a = 1 - rogo_view_time[0] / tmp_time;
 				zenrizo_rogo_mat.color = temp_color;
 				rogo_view_time[0] -= Time.deltaTime;
 				if (!(rogo_view_time[0] > 0))
@@ -75,10 +58,9 @@ public class main_title_script : MonoBehaviour
 			{
 				if (!(rogo_view_time[1] <= 0))
 				{
-					new_alpha_1 = 1;
-					temp_color_1 = ((Color)zenrizo_rogo_mat.color);
-					temp_color_1.a = new_alpha_1;
-					zenrizo_rogo_mat.color = temp_color_1;
+					temp_color = zenrizo_rogo_mat.color;
+					temp_color.a = 1;
+					zenrizo_rogo_mat.color = temp_color;
 					rogo_view_time[1] -= Time.deltaTime;
 					if (!(rogo_view_time[1] > 0))
 					{
@@ -89,17 +71,15 @@ public class main_title_script : MonoBehaviour
 				{
 					if (!(rogo_view_time[2] <= 0))
 					{
-						new_alpha_2 = rogo_view_time[2] / tmp_time;
-						temp_color_2 = ((Color)zenrizo_rogo_mat.color);
-						temp_color_2.a = new_alpha_2;
-						zenrizo_rogo_mat.color = temp_color_2;
+						temp_color = zenrizo_rogo_mat.color;
+						temp_color.a = rogo_view_time[2] / tmp_time;
+						zenrizo_rogo_mat.color = temp_color;
 						rogo_view_time[2] -= Time.deltaTime;
 						if (!(rogo_view_time[2] > 0))
 						{
-							new_alpha_3 = 0;
-							temp_color_3 = ((Color)zenrizo_rogo_mat.color);
-							temp_color_3.a = new_alpha_3;
-							zenrizo_rogo_mat.color = temp_color_3;
+							temp_color = zenrizo_rogo_mat.color;
+							temp_color.a = 0;
+							zenrizo_rogo_mat.color = temp_color;
 						}
 					}
 					else
@@ -109,9 +89,8 @@ public class main_title_script : MonoBehaviour
 							rogo_view_time[3] -= Time.deltaTime;
 							if (!(rogo_view_time[3] > 0))
 							{
-								new_pos = 0;
-								temp_position = ((Vector3)main_camera.transform.position);
-								temp_position.x = new_pos;
+								temp_position = main_camera.transform.position;
+								temp_position.x = 0;
 								main_camera.transform.position = temp_position;
 								bg_camera.clearFlags = CameraClearFlags.Skybox;
 								screen_no = 1;
@@ -144,9 +123,8 @@ public class main_title_script : MonoBehaviour
 		{
 			StartCoroutine_Auto(((select_menu_script)text_1.GetComponent(typeof(select_menu_script))).OnButtomClick(-1));
 			screen_no = 2;
-			new_pos = 0;
-			temp_position = ((Vector3)main_camera.transform.position);
-			temp_position.x = new_pos;
+			temp_position = main_camera.transform.position;
+			temp_position.x = 0;
 			main_camera.transform.position = temp_position;
 		}
 	}

@@ -8,7 +8,6 @@ public class menu_click_script : MonoBehaviour
 	public bool go_braus;
 	public string braus_url;
 	
-	public menu_click_script() {}
 	public virtual void OnMouseDown()
 	{
 		if (go_braus)

@@ -6,7 +6,6 @@ public class mouseover_btm_script : MonoBehaviour
 {
 	public GameObject master_object;
 	
-	public mouseover_btm_script() {}
 	public virtual void OnMouseEnter()
 	{
 		master_object.SendMessage("SerchName", gameObject.name);

@@ -4,7 +4,6 @@ using UnityEngine;
 [Serializable]
 public class out_fense_script : MonoBehaviour
 {
-	public out_fense_script() {}
 	public virtual void OnControllerColliderHit( ControllerColliderHit hit )
 	{
 		if ((hit.gameObject.layer == 14) && (hit.gameObject.tag == "ENDLINE"))

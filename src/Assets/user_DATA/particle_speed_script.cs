@@ -4,7 +4,6 @@ using UnityEngine;
 [Serializable]
 public class particle_speed_script : MonoBehaviour
 {
-	public particle_speed_script() {}
 	public virtual void Start()
 	{
 		((ParticleSystem)gameObject.GetComponent(typeof(ParticleSystem))).playbackSpeed = 1 / Time.timeScale;

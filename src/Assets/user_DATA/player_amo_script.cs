@@ -10,7 +10,6 @@ public class player_amo_script : MonoBehaviour
 	public GameObject hit_effect_obj;
 	CharacterController controller;
 	
-	public player_amo_script() {}
 	public virtual void Start()
 	{
 		controller = ((CharacterController)GetComponent(typeof(CharacterController)));
