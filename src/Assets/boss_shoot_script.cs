@@ -273,22 +273,18 @@ public class boss_shoot_script : MonoBehaviour{
 			}//if分
 
 
-			int cnt = 0;
-
-			Vector3 try_rot = new_amo.transform.eulerAngles;
-			try_rot.x = cnt;		//x軸の向きを初期化
-			new_amo.transform.eulerAngles = try_rot;
-			cnt = 0;
-			try_rot =new_amo.transform.eulerAngles;
-			try_rot.z = cnt;
-			new_amo.transform.eulerAngles = try_rot;
+			Vector3 tmp_rot = new_amo.transform.eulerAngles;
+			tmp_rot.x = 0;		//x軸の向きを初期化
+			new_amo.transform.eulerAngles = tmp_rot;
+			tmp_rot =new_amo.transform.eulerAngles;
+			tmp_rot.z = 0;
+			new_amo.transform.eulerAngles = tmp_rot;
 
 
 
-			cnt = 0;
-			Vector3 try_pos = new_amo.transform.position;
-			try_pos.y = cnt;		//高さをゼロに戻す
-			new_amo.transform.position = try_pos;
+			Vector3 tmp_pos = new_amo.transform.position;
+			tmp_pos.y = 0;		//高さをゼロに戻す
+			new_amo.transform.position = tmp_pos;
 
 
 
@@ -298,9 +294,9 @@ public class boss_shoot_script : MonoBehaviour{
 
 			}else if(new_amo.GetComponent<chase_amo_script>()){		//進行方向を変更
 
-				Vector3 try_update = new_amo.transform.eulerAngles;
-				try_update.y = move_angle;
-				new_amo.transform.eulerAngles = try_update;											//指定の方向へ向ける
+				tmp_rot = new_amo.transform.eulerAngles;
+				tmp_rot.y = move_angle;
+				new_amo.transform.eulerAngles = tmp_rot;											//指定の方向へ向ける
 
 
 			}else if(new_amo.GetComponent<enemy_move_script>()){		//移動方向を変更   

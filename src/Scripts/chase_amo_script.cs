@@ -48,7 +48,7 @@ public class chase_amo_script : MonoBehaviour
 		controller = (CharacterController)GetComponent(typeof(CharacterController));
 		move_vect = transform.TransformDirection(Vector3.forward);
 		target_point = transform.position + move_vect * move_speed * 20f;
-		if ((bool)GameObject.Find("player_01"))
+		if (GameObject.Find("player_01"))
 		{
 			target_obj = GameObject.Find("player_01");
 		}
@@ -56,7 +56,7 @@ public class chase_amo_script : MonoBehaviour
 
 	public virtual void Update()
 	{
-		if ((bool)target_obj)
+		if (target_obj)
 		{
 			if (is_red)
 			{

@@ -48,7 +48,7 @@ public class chase_test : MonoBehaviour
 
 	public virtual void Update()
 	{
-		if ((bool)target_obj)
+		if (target_obj)
 		{
 			start_delay -= Time.deltaTime;
 			tmp_dist = Vector3.Distance(transform.position, target_obj.transform.position);

@@ -33,7 +33,7 @@ public class ending_enemy_script : MonoBehaviour
 	public virtual void Update()
 	{
 		act_timer += Time.deltaTime;
-		if ((bool)target_obj)
+		if (target_obj)
 		{
 			transform.LookAt(target_obj.transform.position);
 		}
@@ -51,10 +51,10 @@ public class ending_enemy_script : MonoBehaviour
 				move_in = false;
 			}
 		}
-		if (!(act_timer < shot_time) && (bool)shot_obj)
+		if (!(act_timer < shot_time) && shot_obj)
 		{
-			GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(shot_obj, transform.position, transform.rotation);
-			gameObject.rigidbody.AddRelativeForce(0f, 0f, 900f);
+			GameObject shot = (GameObject)UnityEngine.Object.Instantiate(shot_obj, transform.position, transform.rotation);
+			shot.rigidbody.AddRelativeForce(0f, 0f, 900f);
 			shot_obj = null;
 		}
 	}

@@ -39,7 +39,7 @@ public class enemy_amo_script : MonoBehaviour
 		{
 			move_angle += move_angle * UnityEngine.Random.Range(random_angle * -1f, random_angle) / 100f;
 		}
-		if (to_player && (bool)GameObject.Find("player_01"))
+		if (to_player && GameObject.Find("player_01"))
 		{
 			to_p_angle = GameObject.Find("player_01").transform.position - transform.position;
 			if (random_angle != 0)

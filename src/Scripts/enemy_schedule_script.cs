@@ -10,7 +10,6 @@ public class enemy_schedule_script : MonoBehaviour {
 
 	public float time_count;
 	public int enemy_number;
-	private GameObject tmp_enemy;
 
 	// Use this for initialization
 	void Start () {
@@ -29,7 +28,7 @@ public class enemy_schedule_script : MonoBehaviour {
 				time_count += Time.deltaTime;
 			}
 			if (time_count >= take_time[enemy_number]) {
-				tmp_enemy = (GameObject)Instantiate(enemy_obj[enemy_number], transform.position + offset_pos[enemy_number], transform.rotation);
+				Instantiate(enemy_obj[enemy_number], transform.position + offset_pos[enemy_number], transform.rotation);
 				enemy_number++;
 				if (enemy_number >= take_time.Length) { play_game = false; }
 			}

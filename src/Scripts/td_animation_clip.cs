@@ -188,9 +188,9 @@ public class td_animation_clip : MonoBehaviour {
 
 				if (sound_span >= (this.abs_sound_span / frame_speed)) {
 					if (fit_pich) {
-						((AudioSource) GetComponent(typeof(AudioSource))).audio.pitch = (frame_speed - 1.0f)/ 4.0f + 1.0f;
+						audio.pitch = (frame_speed - 1.0f)/ 4.0f + 1.0f;
 					}
-					((AudioSource) GetComponent(typeof(AudioSource))).audio.Play();
+					audio.Play();
 					sound_span = 0;
 				}
 			}

@@ -44,17 +44,13 @@ public class td_scroll_clip : MonoBehaviour {
 		if (is_playing) {
 			gameObject.renderer.sharedMaterial.mainTextureOffset = gameObject.renderer.sharedMaterial.mainTextureOffset + new Vector2(((1.0f / x_splits) * Time.deltaTime) * second_move_x * move_speed_x, ((1.0f / y_splits) * Time.deltaTime) * second_move_y * move_speed_y);
 			if ((gameObject.renderer.sharedMaterial.mainTextureOffset.x >= 1) || (gameObject.renderer.sharedMaterial.mainTextureOffset.x <= -1)) {
-				int tmp_int;
-				tmp_int = 0;
 				Vector2 tmp_offset = gameObject.renderer.sharedMaterial.mainTextureOffset;
-				tmp_offset.x = tmp_int;
+				tmp_offset.x = 0;
 				gameObject.renderer.sharedMaterial.mainTextureOffset = tmp_offset;
 			}
 			if ((gameObject.renderer.sharedMaterial.mainTextureOffset.y >= 1) || (gameObject.renderer.sharedMaterial.mainTextureOffset.y <= -1)) {
-				int tmp_int;
-				tmp_int = 0;
 				Vector2 tmp_offset = gameObject.renderer.sharedMaterial.mainTextureOffset;
-				tmp_offset.y = tmp_int;
+				tmp_offset.y = 0;
 				gameObject.renderer.sharedMaterial.mainTextureOffset = tmp_offset;
 			}
 		}

@@ -24,7 +24,7 @@ public class save_load_script : MonoBehaviour
 		BinaryFile = new FileStream(Application.dataPath + "/" + deta_path + file_name, FileMode.OpenOrCreate, FileAccess.ReadWrite);
 		Reader = new BinaryReader(BinaryFile);
 		Writer = new BinaryWriter(BinaryFile);
-		if ((int) BinaryFile.Length == 0) NewMakeDeta();
+		if (BinaryFile.Length == 0) NewMakeDeta();
 		ReadToArray();
 		is_activ = true;
 	}
@@ -208,7 +208,7 @@ public class save_load_script : MonoBehaviour
 			Writer.Write(deta_value_float);
 		}
 		Writer.Write("end-of-float");
-		Writer.Write((float) 99.99);
+		Writer.Write(99.99f);
 		for (int i = 0; i < key_string.length; i++) {
 			key_name = (string)key_string[i];
 			deta_value_string = (string)deta_string[i];
@@ -236,7 +236,7 @@ public class save_load_script : MonoBehaviour
 		Writer.Write("end-of-int");
 		Writer.Write(9999);
 		Writer.Write("end-of-float");
-		Writer.Write((float) 99.99);
+		Writer.Write(99.99f);
 		Writer.Write("end-of-string");
 		Writer.Write("nine");
 		Writer.Write("end-of-file");

@@ -16,7 +16,7 @@ public class kantai_enter_script : MonoBehaviour
 	public virtual void StornLastBom()
 	{
 		GameObject.Find("storn_mash").layer = 0;
-		if (((bool)storn_bom))
+		if (storn_bom)
 		{
 			UnityEngine.Object.Instantiate(storn_bom, new Vector3(0, 0, 9.452f), Quaternion.identity);
 		}
@@ -24,7 +24,7 @@ public class kantai_enter_script : MonoBehaviour
 	
 	public virtual void DeleteFier()
 	{
-		if (((bool)GameObject.Find("fier_obj")))
+		if (GameObject.Find("fier_obj"))
 		{
 			GameObject.Find("fier_obj").SetActive(false);
 		}

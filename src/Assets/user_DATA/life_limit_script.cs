@@ -19,7 +19,7 @@ public class life_limit_script : MonoBehaviour
 		}
 		if (!(limit_time > 0))
 		{
-			if (((bool)gameObject.transform.parent))
+			if (gameObject.transform.parent)
 			{
 				UnityEngine.Object.Destroy(gameObject.transform.parent.gameObject);
 			}

@@ -35,7 +35,7 @@ public class loc_schedule_script : MonoBehaviour
 		if (!(time_count < take_time[enemy_number]))
 		{
 			tmp_enemy = ((GameObject)UnityEngine.Object.Instantiate(enemy_obj[enemy_number], transform.position + offset_pos[enemy_number], transform.rotation));
-			if (((bool)((enemy_move_script)tmp_enemy.GetComponent(typeof(enemy_move_script)))))
+			if (tmp_enemy.GetComponent(typeof(enemy_move_script)))
 			{
 				((enemy_move_script)tmp_enemy.GetComponent(typeof(enemy_move_script))).move_mode = act_mode[enemy_number];
 				((enemy_move_script)tmp_enemy.GetComponent(typeof(enemy_move_script))).action_value = act_value[enemy_number];

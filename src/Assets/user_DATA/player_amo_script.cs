@@ -40,7 +40,7 @@ public class player_amo_script : MonoBehaviour
 		{
 			if (!(Time.timeScale <= 0.001f))
 			{
-				if (((bool)((boss_hit_script)hit.transform.gameObject.GetComponent(typeof(boss_hit_script)))))
+				if (hit.transform.gameObject.GetComponent(typeof(boss_hit_script)))
 				{
 					((boss_hit_script)hit.transform.gameObject.GetComponent(typeof(boss_hit_script))).HitDamage(attack_power);
 				}
@@ -54,7 +54,7 @@ public class player_amo_script : MonoBehaviour
 		}
 		else if (hit.gameObject.layer == 13)
 		{
-			if (((bool)((boss_hit_script)hit.transform.gameObject.GetComponent(typeof(boss_hit_script)))))
+			if (hit.transform.gameObject.GetComponent(typeof(boss_hit_script)))
 			{
 				((boss_hit_script)hit.transform.gameObject.GetComponent(typeof(boss_hit_script))).HitDamage(attack_power);
 			}

@@ -15,8 +15,7 @@ public virtual void Update () {
 	if(!first_chek && ((save_load_script)save_load_obj.GetComponent(typeof(save_load_script))).is_activ){
 		int col_val = System.Convert.ToInt32(((save_load_script)save_load_obj.GetComponent(typeof(save_load_script))).LoadDeta("HEIGHT_SCOER"));
 		if(col_val == 0){
-			int col_val_i = 1000;
-			((save_load_script)save_load_obj.GetComponent(typeof(save_load_script))).SaveInt("HEIGHT_SCOER",col_val_i);
+			((save_load_script)save_load_obj.GetComponent(typeof(save_load_script))).SaveInt("HEIGHT_SCOER",1000);
 			height_scre.text = "1000点";
 		}else{
 			height_scre.text = col_val + "点";
@@ -24,8 +23,7 @@ public virtual void Update () {
 		
 		col_val = System.Convert.ToInt32(((save_load_script)save_load_obj.GetComponent(typeof(save_load_script))).LoadDeta("MAX_COMBO"));
 		if(col_val == 0){
-			int col_val_i = 1;
-			((save_load_script)save_load_obj.GetComponent(typeof(save_load_script))).SaveInt("MAX_COMBO",col_val_i);
+			((save_load_script)save_load_obj.GetComponent(typeof(save_load_script))).SaveInt("MAX_COMBO",1);
 			max_combo.text = "1回";
 		}else{
 			max_combo.text = col_val + "回";
@@ -33,8 +31,7 @@ public virtual void Update () {
 		
 		col_val = System.Convert.ToInt32(((save_load_script)save_load_obj.GetComponent(typeof(save_load_script))).LoadDeta("MIN_BOSS"));
 		if(col_val == 0){
-			int col_val_i = 100;
-			((save_load_script)save_load_obj.GetComponent(typeof(save_load_script))).SaveInt("MIN_BOSS",col_val_i);
+			((save_load_script)save_load_obj.GetComponent(typeof(save_load_script))).SaveInt("MIN_BOSS",100);
 			min_boss.text = "100秒";
 		}else{
 			min_boss.text = col_val + "秒";
@@ -42,16 +39,15 @@ public virtual void Update () {
 		
 		col_val = System.Convert.ToInt32(((save_load_script)save_load_obj.GetComponent(typeof(save_load_script))).LoadDeta("PLAY_COUNT"));
 		if(col_val == 0){
-			int col_val_i = 0;
-			((save_load_script)save_load_obj.GetComponent(typeof(save_load_script))).SaveInt("PLAY_COUNT",col_val_i);
+			((save_load_script)save_load_obj.GetComponent(typeof(save_load_script))).SaveInt("PLAY_COUNT",0);
 			play_count.text = "0回";
 		}else{
 			play_count.text = col_val + "回";
 			if(col_val >= 10)
 				((select_menu_script)GameObject.Find("menu_btn").GetComponent(typeof(select_menu_script))).active_btm[3] = true;
 
-			int aa = Mathf.FloorToInt(col_val/5f);
-			((save_load_script)save_load_obj.GetComponent(typeof(save_load_script))).SaveInt("ADD_PW",aa);
+			int add_pw = Mathf.FloorToInt(col_val/5f);
+			((save_load_script)save_load_obj.GetComponent(typeof(save_load_script))).SaveInt("ADD_PW",add_pw);
 		}
 		
 		if(System.Convert.ToBoolean(((save_load_script)save_load_obj.GetComponent(typeof(save_load_script))).LoadDeta("GAME_CLER")) == false)

@@ -20,9 +20,9 @@ Vector2 vect = new Vector2(hit_position.x , hit_position.z) - new Vector2(this.t
 	if(is_bangaio)
 		sprit_num = (int)(((bomb_wave_script)gameObject.GetComponent(typeof(bomb_wave_script))).max_wave / 4.5f * 19 + 1);
 		
-	for(int aaa = 1; aaa <= sprit_num; aaa++){
+	for(int shot_no = 1; shot_no <= sprit_num; shot_no++){
 		//プレイヤが攻撃したら
-		rotation_val.eulerAngles = new Vector3(0,Mathf.Atan2(vect.x , vect.y) * Mathf.Rad2Deg + (aaa * (360f/sprit_num)) ,0);
+		rotation_val.eulerAngles = new Vector3(0,Mathf.Atan2(vect.x , vect.y) * Mathf.Rad2Deg + (shot_no * (360f/sprit_num)) ,0);
 		if(is_red)
 			//弾を出す。
 			Instantiate(red_amo,hit_position,rotation_val);

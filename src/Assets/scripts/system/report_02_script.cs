@@ -33,25 +33,25 @@ public virtual void FixedUpdate () {
 		repot_cnt++;
 	}else if(report_time > 4 && repot_cnt == 3){
 		//データこの辺でロード＆セーブするぜ☆（＾～＾）
-		GameObject h = GameObject.Find("save_load_master");
-		int col_val = System.Convert.ToInt32(((save_load_script)h.GetComponent(typeof(save_load_script))).LoadDeta("HEIGHT_SCOER"));
+		GameObject save_load_obj = GameObject.Find("save_load_master");
+		int col_val = System.Convert.ToInt32(((save_load_script)save_load_obj.GetComponent(typeof(save_load_script))).LoadDeta("HEIGHT_SCOER"));
 		int current_val =((scoer_count_script)GameObject.Find("game_master").GetComponent(typeof(scoer_count_script))).scoer_point;
 
 		//ゲームクリアフラグ
-		((save_load_script)h.GetComponent(typeof(save_load_script))).SaveInt("GAME_CLER",1);
+		((save_load_script)save_load_obj.GetComponent(typeof(save_load_script))).SaveInt("GAME_CLER",1);
 		//ハイスコア更新フラグ
 		if(col_val < current_val)
-			((save_load_script)h.GetComponent(typeof(save_load_script))).SaveInt("HEIGHT_SCOER",current_val);
+			((save_load_script)save_load_obj.GetComponent(typeof(save_load_script))).SaveInt("HEIGHT_SCOER",current_val);
 			
 		//プレイカウント	
-		col_val = System.Convert.ToInt32(((save_load_script)h.GetComponent(typeof(save_load_script))).LoadDeta("PLAY_COUNT"));
-		((save_load_script)h.GetComponent(typeof(save_load_script))).SaveInt("PLAY_COUNT",col_val + 1);
+		col_val = System.Convert.ToInt32(((save_load_script)save_load_obj.GetComponent(typeof(save_load_script))).LoadDeta("PLAY_COUNT"));
+		((save_load_script)save_load_obj.GetComponent(typeof(save_load_script))).SaveInt("PLAY_COUNT",col_val + 1);
 		
 		//コンボ数
 		col_val = ((combo_count_script)GameObject.Find("gui_camera/combo_counter").GetComponent(typeof(combo_count_script))).max_combo;
-		current_val = System.Convert.ToInt32(((save_load_script)h.GetComponent(typeof(save_load_script))).LoadDeta("MAX_COMBO"));
+		current_val = System.Convert.ToInt32(((save_load_script)save_load_obj.GetComponent(typeof(save_load_script))).LoadDeta("MAX_COMBO"));
 		if(col_val > current_val)
-			((save_load_script)h.GetComponent(typeof(save_load_script))).SaveInt("MAX_COMBO",col_val);
+			((save_load_script)save_load_obj.GetComponent(typeof(save_load_script))).SaveInt("MAX_COMBO",col_val);
 		
 		repot_cnt++;
 		Destroy(GameObject.Find("time_limit"));
