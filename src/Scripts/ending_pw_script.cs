@@ -14,7 +14,7 @@ public class ending_pw_script : MonoBehaviour
 
 	private GameObject end_cam_obj;
 
-	private GameObject end_cam_obj2;
+	private GameObject end_sub_cam_obj;
 
 	public virtual void Start()
 	{
@@ -23,7 +23,7 @@ public class ending_pw_script : MonoBehaviour
 		localScale.z = 0f;
 		back_fire.transform.localScale = localScale;
 		end_cam_obj = GameObject.Find("boss_camera");
-		end_cam_obj2 = GameObject.Find("boss_camera_sub");
+		end_sub_cam_obj = GameObject.Find("boss_camera_sub");
 	}
 
 	public virtual void Update()
@@ -36,15 +36,14 @@ public class ending_pw_script : MonoBehaviour
 		}
 		if (!(act_timer > 0.6f))
 		{
-			float z = back_fire.transform.localScale.z + Time.deltaTime / 0.6f;
 			Vector3 localScale = back_fire.transform.localScale;
-			localScale.z = z;
+			localScale.z += Time.deltaTime / 0.6f;
 			back_fire.transform.localScale = localScale;
 		}
 		if (!(act_timer < 2f) && !end_cam_obj.animation.IsPlaying("ending_camera_anim"))
 		{
 			end_cam_obj.animation.Play("ending_camera_anim");
-			end_cam_obj2.animation.Play("ending_s-camera_anim");
+			end_sub_cam_obj.animation.Play("ending_s-camera_anim");
 			end_cam_obj.camera.clearFlags = CameraClearFlags.Skybox;
 		}
 	}

@@ -36,8 +36,8 @@ public class ivent_play_script : MonoBehaviour {
 				item.SetActive(false);
 			}
 			bgm_player.audio.Play();
-			main_camera.camera.enabled = true;
-			bg_camera.camera.enabled = true;
+			main_camera.enabled = true;
+			bg_camera.enabled = true;
 		}
 	}
 }

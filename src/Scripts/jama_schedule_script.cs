@@ -29,7 +29,7 @@ public class jama_schedule_script : MonoBehaviour {
 
 		if (time_count >= take_time[jama_number]) {
 			tmp_jama = (GameObject)Instantiate(jama_obj[jama_number], transform.position + offset_pos[jama_number], transform.rotation);
-			if ((jama_move_script) tmp_jama.GetComponent(typeof(jama_move_script))) {
+			if (tmp_jama.GetComponent(typeof(jama_move_script))) {
 				((jama_move_script) tmp_jama.GetComponent(typeof(jama_move_script))).move_vect = move_speed[jama_number];
 				((jama_turn_script) tmp_jama.GetComponentInChildren(typeof(jama_turn_script))).turn_speed = turn_speed[jama_number];
 			}

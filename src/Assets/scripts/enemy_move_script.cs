@@ -635,7 +635,7 @@ public class enemy_move_script : MonoBehaviour {
     
     public virtual void EnemyShot(float move_angle) {
         GameObject shot = ((GameObject)GameObject.Instantiate(this.shot_amo, this.transform.position, this.transform.rotation));
-        if ((enemy_amo_script)shot.GetComponent(typeof(enemy_amo_script)) != null) {
+        if (shot.GetComponent(typeof(enemy_amo_script)) != null) {
             ((enemy_amo_script)shot.GetComponent(typeof(enemy_amo_script))).move_angle = move_angle;
         }
     }

@@ -160,17 +160,17 @@ public virtual void OnControllerColliderHit (ControllerColliderHit hit){
 	//プレイヤーと衝突
 	if(hit.gameObject.layer == 12){
 		if(Time.timeScale > 0.001f)
-			if((boss_hit_script)hit.transform.gameObject.GetComponent(typeof(boss_hit_script)))
+			if(hit.transform.gameObject.GetComponent(typeof(boss_hit_script)))
 				((boss_hit_script)hit.transform.gameObject.GetComponent(typeof(boss_hit_script))).HitDamage(attack_power);
-			else if((enemy_move_script)hit.transform.parent.gameObject.GetComponent(typeof(enemy_move_script)))
+			else if(hit.transform.parent.gameObject.GetComponent(typeof(enemy_move_script)))
 				((enemy_move_script)hit.transform.parent.gameObject.GetComponent(typeof(enemy_move_script))).HitDamage(attack_power);
 			
 		Instantiate(hit_effect_obj,transform.position,transform.rotation);
 		Destroy(gameObject);
 	}else if(hit.gameObject.layer == 13){
-		if((boss_hit_script)hit.transform.gameObject.GetComponent(typeof(boss_hit_script)))
+		if(hit.transform.gameObject.GetComponent(typeof(boss_hit_script)))
 			((boss_hit_script)hit.transform.gameObject.GetComponent(typeof(boss_hit_script))).HitDamage(attack_power);
-		else if((enemy_move_script)hit.transform.parent.gameObject.GetComponent(typeof(enemy_move_script)))
+		else if(hit.transform.parent.gameObject.GetComponent(typeof(enemy_move_script)))
 			((enemy_move_script)hit.transform.parent.gameObject.GetComponent(typeof(enemy_move_script))).HitDamage(attack_power);
 		Instantiate(hit_effect_obj,transform.position,transform.rotation);
 		Destroy(gameObject);
@@ -192,10 +192,10 @@ public virtual void TargetLockon() {
 	//メモリの確保出来るだけ小さくしない。
 	in_game_objects = GameObject.FindGameObjectsWithTag ("RED");
 	//一番近いやつを捜査			
-	foreach(GameObject brt in in_game_objects ){
-		if(!brt.GetComponent(typeof(player_amo_script)) && tmp_length >= Vector3.Distance(transform.position ,brt.transform.position)){
-			tmp_length = Vector3.Distance(transform.position ,brt.transform.position);
-			tmp_target = brt;
+	foreach(GameObject red_obj in in_game_objects ){
+		if(!red_obj.GetComponent(typeof(player_amo_script)) && tmp_length >= Vector3.Distance(transform.position ,red_obj.transform.position)){
+			tmp_length = Vector3.Distance(transform.position ,red_obj.transform.position);
+			tmp_target = red_obj;
 		}
 	}
 	
@@ -204,10 +204,10 @@ public virtual void TargetLockon() {
 	if(Time.timeScale > 0.001f){
 		in_game_objects = GameObject.FindGameObjectsWithTag ("BLUE");
 		//一番近いやつを捜査
-		foreach(GameObject beat in in_game_objects ){
-			if(!beat.GetComponent(typeof(player_amo_script)) && tmp_length >= Vector3.Distance(transform.position ,beat.transform.position)){
-				tmp_length = Vector3.Distance(transform.position ,beat.transform.position);
-				tmp_target = beat;
+		foreach(GameObject blue_obj in in_game_objects ){
+			if(!blue_obj.GetComponent(typeof(player_amo_script)) && tmp_length >= Vector3.Distance(transform.position ,blue_obj.transform.position)){
+				tmp_length = Vector3.Distance(transform.position ,blue_obj.transform.position);
+				tmp_target = blue_obj;
 			}
 		}
 	}
